@@ -1,0 +1,43 @@
+using Boo.Lang;
+using UnityEngine;
+using System;
+using UnityScript.Lang;
+using System.Runtime.CompilerServices;
+[System.Serializable]
+public class RumPower : MonoBehaviour {
+		private GameObject SFX;
+		
+		private float rum;
+		
+		public GameObject RumTutorial;
+		
+		public virtual void Start() {
+				RumTutorial = GameObject.FindGameObjectWithTag("RumTutorial");
+				SFX = GameObject.FindGameObjectWithTag("SFX");
+				return;
+		}
+		
+		/// <summary>
+		/// Either player's hero picks up the rum; the first pickup ever shows a tutorial,
+		/// remembered in the "rum" preference.
+		/// </summary>
+		public virtual void OnTriggerEnter(Collider Spawnwall) {
+				if (Spawnwall.gameObject.tag == "Player" || Spawnwall.gameObject.tag == "Player2") {
+						rum = PlayerPrefs.GetFloat("rum");
+						if (rum == 0f) {
+								RumTutorial.SendMessage("Tutorial", null, SendMessageOptions.DontRequireReceiver);
+								PlayerPrefs.SetFloat("rum", 1f);
+						}
+						// Power-up messages go to every component on the collider's object, and
+						// the pickup is then destroyed so it applies only once.
+						Spawnwall.SendMessage("attackPowerup", null, SendMessageOptions.DontRequireReceiver);
+						Spawnwall.SendMessage("StrengthPowerup", null, SendMessageOptions.DontRequireReceiver);
+						SFX.SendMessage("Rum", null, SendMessageOptions.DontRequireReceiver);
+						UnityEngine.Object.Destroy(gameObject);
+				}
+				return;
+		}
+		
+		public virtual void Main() {
+		}
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns a shield on the facing side while L2 is held; after shieldBreak it stays off for
+/// brokenTime seconds.
+/// </summary>
+[System.Serializable]
+public class Shield : MonoBehaviour
+{
+    public Transform rightShield;
+    public Transform leftShield;
+    public bool shieldOn;
+    public bool facingRight;
+    public bool broken;
+    public float brokenTime;
+    public GameObject shieldIndicator;
+    public Flip targetScript;
+
+    public Shield()
+    {
+        this.brokenTime = 4;
+    }
+
+    public virtual void Update()
+    {
+        bool on = true;
+        this.facingRight = this.targetScript.facingRight;
+        float trigger = Input.GetAxisRaw("L2");
+        // shieldOn stops a new shield each frame while the trigger stays held.
+        if (!(trigger <= 0) && !this.shieldOn && this.facingRight == on && !this.broken)
+        {
+            this.shieldOn = true;
+            Transform rightInstance = (Transform)UnityEngine.Object.Instantiate(this.rightShield, this.transform.position, this.transform.rotation);
+            rightInstance.transform.parent = this.gameObject.transform;
+        }
+
+        if (!(trigger <= 0) && !this.shieldOn && !this.facingRight && !this.broken)
+        {
+            this.shieldOn = true;
+            Transform leftInstance = (Transform)UnityEngine.Object.Instantiate(this.leftShield, this.transform.position, this.transform.rotation);
+            leftInstance.transform.parent = this.gameObject.transform;
+        }
+
+        // Releasing the trigger only clears the flag; spawned shields remain until destroyShield.
+        if (!(trigger > 0))
+        {
+            this.shieldOn = false;
+        }
+    }
+
+    public virtual System.Collections.IEnumerator shieldBreak()
+    {
+        this.broken = true;
+        this.shieldIndicator.SetActive(true);
+        this.shieldOn = false;
+        this.destroyShield();
+        yield return new WaitForSeconds(this.brokenTime);
+        this.broken = false;
+        this.shieldIndicator.SetActive(false);
+    }
+
+    public virtual void destroyShield()
+    {
+        // Removes every Shield-tagged object in the scene, not just this hero's.
+        GameObject[] shields = GameObject.FindGameObjectsWithTag("Shield");
+        for (int i = 0; i < shields.Length; ++i)
+        {
+            UnityEngine.Object.Destroy(shields[i]);
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

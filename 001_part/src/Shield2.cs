@@ -1,0 +1,78 @@
+using Boo.Lang;
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using UnityScript.Lang;
+using System.Runtime.CompilerServices;
+/// <summary>
+/// Spawns a shield facing the hero's direction while "L22" or Space is held.
+/// </summary>
+[System.Serializable]
+public class Shield2 : MonoBehaviour {
+		public Transform rightShield;
+		
+		public Transform leftShield;
+		
+		public bool shieldOn;
+		
+		public bool facingRight;
+		
+		public bool broken;
+		
+		public float brokenTime;
+		
+		public GameObject shieldIndicator;
+		
+		public Flip2 targetScript;
+		
+		public virtual void Update() {
+				bool flag = true;
+				facingRight = targetScript.facingRight;
+				float num = Input.GetAxisRaw("L22");
+				if (Input.GetKey(KeyCode.Space)) num = 1;
+				// shieldOn makes only one shield spawn per press; it clears when the input is
+				// released.
+				if (!(num <= 0) && !shieldOn && facingRight == flag && !broken) {
+						shieldOn = true;
+						Transform transform = (Transform)UnityEngine.Object.Instantiate(rightShield, this.transform.position, this.transform.rotation);
+						transform.transform.parent = gameObject.transform;
+				}
+				if (!(num <= 0) && !shieldOn && !facingRight && !broken) {
+						shieldOn = true;
+						Transform transform2 = (Transform)UnityEngine.Object.Instantiate(leftShield, this.transform.position, this.transform.rotation);
+						transform2.transform.parent = gameObject.transform;
+				}
+				if (!(num > 0)) shieldOn = false;
+				return;
+		}
+		
+		/// <summary>
+		/// Breaking the shield locks it out for brokenTime seconds, default 4, while the indicator
+		/// shows.
+		/// </summary>
+		public virtual IEnumerator shieldBreak() {
+				broken = true;
+				shieldIndicator.SetActive(true);
+				shieldOn = false;
+				destroyShield();
+				yield return new WaitForSeconds(brokenTime);
+				broken = false;
+				shieldIndicator.SetActive(false);
+		}
+		
+		public virtual void destroyShield() {
+				// Removes every object tagged "Shield" in the scene, including those of the other
+				// player.
+				GameObject[] array = GameObject.FindGameObjectsWithTag("Shield");
+				for (int num = 0; num < Extensions.get_length(array); num++) UnityEngine.Object.Destroy(array[num]);
+				return;
+		}
+		
+		public virtual void Main() {
+		}
+		
+		public Shield2() {
+				brokenTime = 4;
+		}
+}

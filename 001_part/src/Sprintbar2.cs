@@ -1,0 +1,30 @@
+using Boo.Lang;
+using UnityEngine;
+using System;
+using UnityEngine.SocialPlatforms.GameCenter;
+using UnityScript.Lang;
+using UnityEngine.UI;
+using System.Runtime.CompilerServices;
+[System.Serializable]
+public class Sprintbar2 : MonoBehaviour {
+		public float sprint;
+		
+		public Scrollbar Sprintbar;
+		
+		public movement2 targetScript;
+		
+		/// <summary>
+		/// Sprint is shown on a 0 to 100 scale.
+		/// </summary>
+		public virtual void Update() {
+				sprint = targetScript.sprint;
+				Sprintbar.size = sprint / 100;
+				return;
+		}
+		
+		public virtual void Main() {
+		}
+		
+		public Sprintbar2() {
+		}
+}

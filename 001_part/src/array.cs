@@ -1,0 +1,39 @@
+using UnityEngine;
+
+[System.Serializable]
+public class array : MonoBehaviour {
+	
+	public GameObject Hero;
+	public GameObject Hero2;
+
+	public UnityScript.Lang.Array arr = new UnityScript.Lang.Array();
+	public Transform closest;
+	public int minDistance = 100;
+	
+	public virtual void Start()
+	{
+		arr.Push(Hero);
+		// Growing to length 2 leaves slot 1 free for Hero2 while Hero stays in slot 0.
+		arr.length = 2;
+		
+		arr[1] = Hero2;
+		
+		print(arr[0]);
+		print(arr[1]);
+	}
+	
+	public virtual void Update()
+	{
+		foreach(object x in arr) {
+			GameObject hero = (GameObject)x;
+			float distance = Vector3.Distance(transform.position, hero.transform.position);
+			
+			// minDistance only ever shrinks and is truncated to int, so closest sticks unless a
+			// hero gets nearer than before.
+			if(distance < minDistance) {
+				closest = hero.transform;
+				minDistance = (int)distance;
+			}
+		}
+	}
+}
