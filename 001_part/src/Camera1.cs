@@ -13,6 +13,7 @@ public class Camera1 : MonoBehaviour {
 	float speed2; 
 	public GameObject Hero1;
 	public GameObject Hero2;
+	public GameObject player;
 	public bool player1alive;
 	public bool player2alive;
 	public object hitColliders;
@@ -59,6 +60,7 @@ public class Camera1 : MonoBehaviour {
 			if(player2alive == false && player1alive == true) {
 				if(transform.position.x - Hero1.transform.position.x <= 0) {
 					cameraSpeed = speed1;
+					player = Hero1;
 					cameraMove ();
 				}
 			}
@@ -66,6 +68,7 @@ public class Camera1 : MonoBehaviour {
 			if(player1alive == false && player2alive == true) {
 				if(transform.position.x - Hero2.transform.position.x <= 0) {
 					cameraSpeed = speed2;
+					player = Hero2;
 					cameraMove ();
 				}
 			}
@@ -74,12 +77,14 @@ public class Camera1 : MonoBehaviour {
 				if (transform.position.x - Hero1.transform.position.x >= -2) {
 					if (transform.position.x - Hero2.transform.position.x <= 6) {
 						cameraSpeed = speed1;
+						player = Hero1;
 						cameraMove ();
 					}
 				}
 				if (transform.position.x - Hero2.transform.position.x >= -2) {
 					if (transform.position.x - Hero1.transform.position.x <= 6) {
 						cameraSpeed = speed2;
+						player = Hero2;
 						cameraMove ();
 					}
 				}
@@ -87,10 +92,14 @@ public class Camera1 : MonoBehaviour {
 		}
 
 		if (bossEnabled) {
-			if (player1alive == true && player2alive == false)
+			if (player1alive == true && player2alive == false) {
 				cameraSpeed = speed1;
-			if (player1alive == false && player2alive == true)
+				player = Hero1;
+			}
+			if (player1alive == false && player2alive == true) {
 				cameraSpeed = speed2;
+				player = Hero2;
+			}
 			if (player1alive == true && player2alive == true)
 				cameraSpeed = (speed1 + speed2) / 2;
 		}
