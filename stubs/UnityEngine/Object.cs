@@ -40,6 +40,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
+			if (IsGone(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject root = original is Component c ? c.gameObject : (GameObject)original;
 			var map = new Dictionary<Object, Object>();
 			GameObject clone = root.CloneTree(map);
