@@ -173,9 +173,7 @@ public class Upgrades : MonoBehaviour
         }
         if (player1 == false)
         {
-            // Reads the key "player", not "player2". This mirror only holds if that key is written
-            // with the first player's slot.
-            player2 = PlayerPrefs.GetFloat("player");
+            player2 = PlayerPrefs.GetFloat("player1");
         }
         if (player2 == 1)
         {

@@ -20,6 +20,43 @@ static class Play
 		return new GameObject(name, components);
 	}
 
+	/// <summary>Gives every empty GameObject field of a script its own blank object, as the
+	/// scene's wiring would; the objects start active or not as given.</summary>
+	public static T Wire<T>(T script, bool active = true) where T : Component
+	{
+		foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+			if (f.FieldType == typeof(GameObject) && f.GetValue(script) == null)
+			{
+				var go = new GameObject(f.Name);
+				go.SetActive(active);
+				f.SetValue(script, go);
+			}
+		return script;
+	}
+
+	/// <summary>The menu sound object (SFX2), tagged SFX, with a clip per message.</summary>
+	public static AudioSource MenuSounds()
+	{
+		var go = new GameObject("SFX", typeof(AudioSource), typeof(SFX2)) { tag = "SFX" };
+		var sfx = go.GetComponent<SFX2>();
+		sfx.Click1 = new AudioClip("Click");
+		sfx.Enter1 = new AudioClip("Enter");
+		sfx.Error1 = new AudioClip("Error");
+		return go.GetComponent<AudioSource>();
+	}
+
+	/// <summary>The name of the clip a source last played, or "".</summary>
+	public static string Last(AudioSource source) { return source.lastClip == null ? "" : source.lastClip.name; }
+
+	/// <summary>Holds an axis for one frame, then lets it go for one.</summary>
+	public static void Tilt(string axis, float value)
+	{
+		Host.SetAxis(axis, value);
+		Host.Frame();
+		Host.SetAxis(axis, 0);
+		Host.Frame();
+	}
+
 	/// <summary>Holds a button for one frame, then lets it go.</summary>
 	public static void Press(string button)
 	{
