@@ -10,6 +10,9 @@ static class Play
 	/// <summary>A fresh world: no objects, no save, time at 0.</summary>
 	public static void Fresh()
 	{
+		foreach (var e in Host.errors) System.IO.File.AppendAllText("/tmp/errs.txt", e.ToString() + "\n----\n");
+		Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Clear();
+		Steamworks.SteamManager.StartClient(false);
 		Host.Reset();
 		Random.InitState(7);
 	}
@@ -20,17 +23,23 @@ static class Play
 		return new GameObject(name, components);
 	}
 
-	/// <summary>Gives every empty GameObject field of a script its own blank object, as the
-	/// scene's wiring would; the objects start active or not as given.</summary>
+	/// <summary>Wires a script as the scene would: every empty GameObject field gets its own blank
+	/// object (active or not as given), every empty script field the script of that type on the
+	/// same object.</summary>
 	public static T Wire<T>(T script, bool active = true) where T : Component
 	{
-		foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
-			if (f.FieldType == typeof(GameObject) && f.GetValue(script) == null)
+		foreach (var f in script.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+		{
+			if (f.GetValue(script) is Object o && o != null) continue;
+			if (f.FieldType == typeof(GameObject))
 			{
 				var go = new GameObject(f.Name);
 				go.SetActive(active);
 				f.SetValue(script, go);
 			}
+			else if (typeof(MonoBehaviour).IsAssignableFrom(f.FieldType))
+				f.SetValue(script, script.GetComponent(f.FieldType));
+		}
 		return script;
 	}
 
