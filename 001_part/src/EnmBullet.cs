@@ -26,6 +26,7 @@ public class EnmBullet : MonoBehaviour
 	{
 		//get position//
 		lastPos = projectile.position;
+		StartCoroutine (Wait ());
 	}
 
 	public void Update ()
