@@ -45,6 +45,7 @@ static class Stage
 		var hero = new GameObject(tag == "Player" ? "Hero" : "Hero2", typeof(CharacterController), typeof(BoxCollider),
 			typeof(Animator), typeof(SpriteRenderer)) { tag = tag };
 		hero.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		hero.GetComponent<BoxCollider>().isTrigger = true;
 		foreach (System.Type t in scripts) hero.AddComponent(t);
 		foreach (MonoBehaviour m in hero.GetComponents<MonoBehaviour>()) Play.Wire(m, false);
 		return hero;
@@ -94,5 +95,36 @@ static class Stage
 	public static bool Playing(GameObject go, string state)
 	{
 		return go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
+	}
+
+	/// <summary>The stage around the fighters: the sounds, the camera with Camera1 and "ENTIRE SHIP".</summary>
+	public static AudioSource World()
+	{
+		new GameObject("ENTIRE SHIP");
+		new GameObject("Main Camera", typeof(Camera), typeof(Camera1)) { tag = "MainCamera" };
+		return Sounds();
+	}
+
+	/// <summary>An enemy tagged Enemy with the given scripts and the Inspector values a stage sets.</summary>
+	public static GameObject Enemy(float x, float z, params System.Type[] scripts)
+	{
+		var enemy = new GameObject("Enemy", typeof(BoxCollider), typeof(Animator), typeof(SpriteRenderer)) { tag = "Enemy" };
+		enemy.transform.position = new Vector3(x, 0, z);
+		foreach (System.Type t in scripts) enemy.AddComponent(t);
+		foreach (MonoBehaviour m in enemy.GetComponents<MonoBehaviour>())
+		{
+			Play.Wire(m, false);
+			Set(m, "speed", 1f);
+			Set(m, "damage", 2f);
+			Set(m, "attackWait", 0.5f);
+			Set(m, "animWait", 0.1f);
+			Set(m, "twoplayerMulti", 1.5f);
+			Set(m, "left", new Vector3(1, 1, 1));
+			Set(m, "right", new Vector3(-1, 1, 1));
+			Set(m, "health", 30f);
+			Set(m, "expAmount", 20f);
+			Set(m, "knockDistance", 0.25f);
+		}
+		return enemy;
 	}
 }
