@@ -213,8 +213,8 @@ public class FinalBoss : MonoBehaviour
             shieldOn = targetScript.shieldOn;										// is the shield active?
         }
         // Exactly equal x sets true then false, so a tie ends with frontAttack false.
-        if (transform.position.x <= target.transform.position.x) frontAttack = true;				//where is player?
-        if (transform.position.x >= target.transform.position.x) frontAttack = false;
+        if (transform.position.x >= target.transform.position.x) frontAttack = true;				//where is player?
+        if (transform.position.x <= target.transform.position.x) frontAttack = false;
         var step = speed * Time.deltaTime;																//movement speed based on time
         // In range and not mid-animation: stand idle and start one attack; canAttack blocks a
         // second coroutine until the cooldown ends.
