@@ -42,10 +42,9 @@ static class Stage
 	/// <summary>A hero with the given scripts, tagged Player or Player2, wired among themselves.</summary>
 	public static GameObject Hero(string tag, params System.Type[] scripts)
 	{
-		var hero = new GameObject(tag == "Player" ? "Hero" : "Hero2", typeof(CharacterController), typeof(BoxCollider),
-			typeof(Animator), typeof(SpriteRenderer)) { tag = tag };
+		var hero = new GameObject(tag == "Player" ? "Hero" : "Hero2", typeof(CharacterController), typeof(Animator),
+			typeof(SpriteRenderer)) { tag = tag };
 		hero.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-		hero.GetComponent<BoxCollider>().isTrigger = true;
 		foreach (System.Type t in scripts) hero.AddComponent(t);
 		foreach (MonoBehaviour m in hero.GetComponents<MonoBehaviour>()) Play.Wire(m, false);
 		return hero;
@@ -73,8 +72,8 @@ static class Stage
 				Set(m, "timer", 0.05f);
 				Set(m, "knockDistance", 0.5f);
 				Set(m, "fastWait", 0.3f);
-				Set(m, "rightShield", Prefab("Shield right", "Shield", typeof(BoxCollider)));
-				Set(m, "leftShield", Prefab("Shield left", "Shield", typeof(BoxCollider)));
+				Set(m, "rightShield", Shield("Shield right", 0.6f));
+				Set(m, "leftShield", Shield("Shield left", -0.6f));
 				Set(m, "bulletPrefab", Prefab("Bullet", "Bullet", typeof(BoxCollider), typeof(Rigidbody)));
 				Set(m, "myMuzzle", hero.transform);
 				Set(m, "shootForce", 50000f);
@@ -83,6 +82,14 @@ static class Stage
 		one.transform.position = new Vector3(0, 0, 0);
 		two.transform.position = new Vector3(0, 0, 3);
 		return (one, two);
+	}
+
+	/// <summary>A shield prefab whose box stands out on its side of the hero.</summary>
+	static Transform Shield(string name, float side)
+	{
+		Transform shield = Prefab(name, "Shield", typeof(BoxCollider));
+		shield.GetComponent<BoxCollider>().center = new Vector3(side, 0, 0);
+		return shield;
 	}
 
 	/// <summary>Sets a field of a script if it has one by that name.</summary>

@@ -1,0 +1,328 @@
+using UnityEngine;
+using Xunit;
+
+public class BossTests
+{
+	static float X(Component c) { return c.transform.position.x; }
+	static float X(GameObject g) { return g.transform.position.x; }
+
+	static void Until(System.Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 60 && !done(); i++) Host.Frame();
+		Assert.True(done());
+	}
+
+	/// <summary>One hero on the stage (the second one stands by, unused).</summary>
+	static (GameObject, PlayerHeath, AudioSource) Arena()
+	{
+		Play.Fresh();
+		AudioSource sound = Stage.World();
+		var (one, two) = Stage.Heroes(1, 1);
+		two.SetActive(false);
+		return (one, one.GetComponent<PlayerHeath>(), sound);
+	}
+
+	/// <summary>A boss with its scanner and its route points at the given x positions.</summary>
+	static T Boss<T>(float x, params float[] route) where T : MonoBehaviour
+	{
+		GameObject boss = Stage.Enemy(x, 0, typeof(T), typeof(BossScanner), typeof(GolemHealth));
+		boss.GetComponent<BossScanner>().radius = 1.5f;
+		var script = boss.GetComponent<T>();
+		Stage.Set(script, "boss", boss.transform);
+		Stage.Set(script, "boss2", boss);
+		for (int i = 0; i < route.Length; i++)
+		{
+			var point = new GameObject("target" + (i + 1));
+			point.transform.position = new Vector3(route[i], 0, 0);
+			Stage.Set(script, "target" + (i + 1), point.transform);
+		}
+		return script;
+	}
+
+	[Fact]
+	public void J25_BossAIChasesTheHeroSwingsAndIsBlockedByTheShield()
+	{
+		var (hero, health, _) = Arena();
+		GameObject boss = Stage.Enemy(4, 0, typeof(BossAI));
+		var ai = boss.GetComponent<BossAI>();
+		ai.Swing = new AudioClip("Swing");
+		ai.Block = new AudioClip("Block");
+		AudioSource own = boss.GetComponent<AudioSource>();
+		Host.Run(1);
+		Assert.InRange(X(boss), 2.9f, 3.1f);
+		Assert.True(Stage.Playing(boss, "WALK") && ai.frontAttack);
+		Until(() => health.health < 12, 5);
+		Assert.Equal(10, health.health);
+		Assert.Equal(-0.5f, X(hero), 2);
+		Assert.True(Stage.Playing(boss, "ATTACK1") || Stage.Playing(boss, "ATTACK2"));
+		Assert.Equal("Swing", Play.Last(own));
+		Host.SetAxis("L2", 1);
+		Until(() => X(hero) < -0.9f, 5);
+		Assert.Equal(10, health.health);
+		Assert.Equal("Block", Play.Last(own));
+		hero.transform.position = new Vector3(-30, 0, 0);
+		Host.Run(0.1f);
+		Assert.True(Stage.Playing(boss, "IDLE"));
+	}
+
+	[Fact]
+	public void J26_AztekGodWalksItsRouteAndBreaksAFacingShield()
+	{
+		var (hero, health, sound) = Arena();
+		hero.transform.position = new Vector3(0, 0, 20);
+		var god = Boss<AztekGod>(8, 10, 0, 12, 14);
+		god.speed = 4;
+		Host.Frame();
+		god.SendMessage("LightDamage");
+		Assert.True(Stage.Playing(god.gameObject, "DAMAGE"));
+		Until(() => god.nextTarget == 2, 2);
+		Assert.Equal(1, god.transform.localScale.x);
+		Host.Run(0.1f);
+		Assert.True(god.frontAttack && Stage.Playing(god.gameObject, "WALK"));
+		god.speed = 0;
+		Host.Frame();
+		hero.transform.position = new Vector3(X(god) - 1.2f, 0, 0);
+		Host.Frame();
+		Host.Frame();
+		Assert.Equal(1, god.playerView);
+		Until(() => health.health < 12, 3);
+		Assert.Equal(10, health.health);
+		Assert.Equal(X(god) - 1.7f, X(hero), 2);
+		Assert.True(Stage.Playing(god.gameObject, "ATTACK1") || Stage.Playing(god.gameObject, "ATTACK2"));
+		Until(() => !god.animator.GetBool("Anim"), 2);
+		hero.transform.position = new Vector3(X(god) - 1.2f, 0, 0);
+		HitThenBlockAgain(hero, health, sound);
+	}
+
+	[Fact]
+	public void J27_TritonWalksItsRouteAndStrikesLeftWhenStanding()
+	{
+		var (hero, health, sound) = Arena();
+		hero.transform.position = new Vector3(0, 0, 20);
+		var triton = Boss<Triton>(8, 10, 4, 2, 12);
+		triton.speed = 4;
+		Until(() => triton.nextTarget == 2, 2);
+		Assert.Equal(-1, triton.transform.localScale.x);
+		Until(() => triton.nextTarget != 2, 3);
+		Assert.Contains(triton.nextTarget, new[] { 3, 4 });
+		triton.speed = 0;
+		hero.transform.position = new Vector3(X(triton) - 1.2f, 0, 0);
+		Host.Frame();
+		Host.Frame();
+		Assert.True(triton.frontAttack);
+		float start = X(hero);
+		Until(() => health.health < 12, 3);
+		Assert.Equal(10, health.health);
+		Assert.Equal(start - 0.5f, X(hero), 2);
+		hero.transform.position = new Vector3(X(triton) - 1.2f, 0, 0);
+		HitThenBlockAgain(hero, health, sound);
+	}
+
+	[Fact]
+	public void J28_StoneGolemSmashesOnItsRouteAndSpeedsUpAsItWeakens()
+	{
+		var (hero, health, sound) = Arena();
+		hero.transform.position = new Vector3(0, 0, 20);
+		var golem = Boss<StoneGolem>(8, 6, 10);
+		golem.smashTime = 1;
+		golem.speed = 4;
+		Host.Run(0.2f);
+		Assert.False(golem.idleBoss.activeSelf);
+		Until(() => System.Math.Abs(X(golem) - 6) < 1e-3, 1);
+		Assert.True(Stage.Playing(golem.gameObject, "IDLE"));
+		Until(() => Stage.Playing(golem.gameObject, "ATTACK2"), 3);
+		Assert.Equal(10, X(golem), 3);
+		Host.Run(0.6f);
+		Assert.Equal("Smash1", Play.Last(sound));
+		Until(() => Stage.Playing(golem.gameObject, "RESET"), 2);
+
+		var life = golem.GetComponent<GolemHealth>();
+		life.health = 15;
+		Host.Frame();
+		Assert.Equal((3.5f, 3f), (golem.speed, golem.smashTime));
+		life.health = 10;
+		Host.Frame();
+		Assert.Equal((4f, 2.5f), (golem.speed, golem.smashTime));
+
+		// A hero in view is swung at: damage and a far knock, or a broken shield.
+		life.health = 30;
+		golem.speed = 0;
+		Until(() => !golem.animator.GetBool("Anim"), 4);
+		hero.transform.position = new Vector3(X(golem) - 1.2f, 0, 0);
+		float x = X(hero);
+		Until(() => health.health < 12, 3);
+		Assert.Equal(10, health.health);
+		Host.Run(0.7f);
+		Assert.Equal(x - 3, X(hero), 2);
+		hero.transform.position = new Vector3(X(golem) - 1.2f, 0, 0);
+		HitThenBlockAgain(hero, health, sound);
+	}
+
+	/// <summary>The hero raises the shield facing the boss: knocked back (the shield broken where
+	/// the boss breaks it), unhurt, with the Block sound.</summary>
+	static void HitThenBlockAgain(GameObject hero, PlayerHeath health, AudioSource sound, bool breaks = true, float seconds = 5)
+	{
+		Host.SetAxis("L2", 1);
+		float before = health.health, x = X(hero);
+		Until(() => hero.GetComponent<Shield>().broken || X(hero) < x - 0.4f, seconds);
+		Host.Frame();
+		Assert.Equal(before, health.health);
+		Assert.True(X(hero) < x - 0.4f);
+		Assert.Equal(breaks, hero.GetComponent<Shield>().broken);
+		Assert.StartsWith("Block", Play.Last(sound));
+	}
+
+	[Fact]
+	public void J29_FireDemonRaisesItsFirewallWhichBurnsTheHero()
+	{
+		var (hero, health, sound) = Arena();
+		hero.transform.position = new Vector3(0, 0, 20);
+		var demon = Boss<FireDemon>(8, 6, 10);
+		demon.smashTime = 1;
+		demon.speed = 4;
+		var wall = new GameObject("Firewall", typeof(Animator), typeof(BoxCollider), typeof(Firewall));
+		wall.GetComponent<BoxCollider>().isTrigger = true;
+		wall.GetComponent<Firewall>().damage = 3;
+		wall.transform.position = new Vector3(0, 0, 20);
+		wall.SetActive(false);
+		demon.fireWall = wall;
+		Until(() => Stage.Playing(demon.gameObject, "ATTACK2"), 4);
+		Assert.False(wall.activeSelf);
+		Host.Run(1.05f);
+		Assert.True(wall.activeSelf);
+		Host.Run(0.1f);
+		Assert.Equal(12 - 3, health.health);
+		Host.Run(0.7f);
+		Assert.Equal(-1.5f, X(hero), 2);
+		Until(() => wall.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("FADE"), 2);
+		Host.Run(0.8f);
+		Assert.False(wall.activeSelf);
+
+		var life = demon.GetComponent<GolemHealth>();
+		life.health = 15;
+		Host.Frame();
+		Assert.Equal((4f, 1.5f), (demon.speed, demon.smashTime));
+		life.health = 10;
+		Host.Frame();
+		Assert.Equal((4.5f, 1f), (demon.speed, demon.smashTime));
+
+		life.health = 30;
+		demon.speed = 0;
+		Until(() => !demon.animator.GetBool("Anim"), 4);
+		hero.transform.position = new Vector3(X(demon) - 1.2f, 0, 0);
+		Until(() => health.health < 9, 3);
+		Assert.Equal(9 - 2, health.health);
+		Host.Run(0.7f);
+		hero.transform.position = new Vector3(X(demon) - 1.2f, 0, 0);
+		HitThenBlockAgain(hero, health, sound);
+	}
+
+	[Fact]
+	public void J30_MechBossFiresMissilesSmashesAndDashes()
+	{
+		var (hero, health, sound) = Arena();
+		hero.transform.position = new Vector3(2.8f, 0, -0.8f);
+		var mech = Boss<MechBoss>(8, 8, 4, 10, 12);
+		mech.smashTime = 1;
+		mech.speed = 4;
+		var missile = Host.Prefab(new GameObject("Missile", typeof(Animator), typeof(BoxCollider), typeof(MechMissile)));
+		missile.GetComponent<BoxCollider>().isTrigger = true;
+		missile.GetComponent<BoxCollider>().enabled = false;
+		missile.GetComponent<BoxCollider>().size = new Vector3(10, 1, 10);
+		missile.GetComponent<MechMissile>().damage = 3;
+		var flame = new GameObject("Flame");
+		flame.transform.parent = missile.transform;
+		flame.SetActive(false);
+		mech.missle = missile.transform;
+		Host.Run(2.9f);
+		Assert.Null(GameObject.Find("Missile(Clone)"));
+		Host.Run(0.9f);
+		Assert.True(Stage.Playing(mech.gameObject, "RANGED"));
+		var shot = GameObject.Find("Missile(Clone)").GetComponent<MechMissile>();
+		Host.Run(1.85f);
+		Assert.True(shot.transform.GetChild(0).gameObject.activeSelf && shot.collide.enabled);
+		Assert.True(Stage.Playing(shot.gameObject, shot.top ? "top" : "bottom"));
+		Assert.Equal(12 - 3, health.health);
+		Host.Run(1);
+		Assert.True(shot == null);
+
+		// On to the second point: the swing and the smash strike the hero and throw it far left.
+		Until(() => Stage.Playing(mech.gameObject, "ATTACK2"), 4);
+		Assert.Equal(4, X(mech), 3);
+		Host.Run(0.6f);
+		Assert.Equal("Smash1", Play.Last(sound));
+		Assert.True(health.health <= 9 - 2 && X(hero) < 0);
+
+		// Then the dash out and back at 2.5 times the speed.
+		Until(() => X(mech) > 4.01f, 3);
+		float x = X(mech);
+		Host.Frame();
+		Assert.Equal(4 * 2.5f / 60, X(mech) - x, 2);
+
+		var life = mech.GetComponent<GolemHealth>();
+		life.health = 15;
+		Host.Frame();
+		Assert.Equal((6f, 2f), (mech.speed, mech.smashTime));
+		life.health = 10;
+		Host.Frame();
+		Assert.Equal((7f, 1.5f), (mech.speed, mech.smashTime));
+
+		// Next time round, once the missile is spent, the hero waits behind a raised shield.
+		Until(() => Stage.Playing(mech.gameObject, "RANGED"), 6);
+		Host.Run(3.6f);
+		Assert.Null(GameObject.Find("Missile(Clone)"));
+		hero.transform.position = new Vector3(2.8f, 0, -0.8f);
+		HitThenBlockAgain(hero, health, sound, true, 12);
+	}
+
+	[Fact]
+	public void J31_FinalBossStrikesHeroesOnEitherSideShootsOnceAndTeleports()
+	{
+		var (hero, health, sound) = Arena();
+		GameObject boss = Stage.Enemy(3, 0, typeof(FinalBoss), typeof(Health));
+		var final = boss.GetComponent<FinalBoss>();
+		final.rangedPercentage = 1;
+		final.shootForce = 50000;
+		final.myMuzzle = boss.transform;
+		final.bulletPrefab = Stage.Prefab("Fireball", "Untagged", typeof(BoxCollider), typeof(Rigidbody));
+		final.hitsTillTeleport = 3;
+		final.teleSpots = new[] { new GameObject("Spot A").transform, new GameObject("Spot B").transform };
+		final.teleSpots[0].position = new Vector3(20, 0, 0);
+		final.teleSpots[1].position = new Vector3(30, 0, 0);
+		Host.Run(0.2f);
+		Assert.True(final.frontAttack && Stage.Playing(boss, "RANGED"));
+		Host.Run(0.6f);
+		var fireball = GameObject.Find("Fireball(Clone)");
+		Assert.True(fireball.GetComponent<Rigidbody>().velocity.x < 0);
+		fireball.SetActive(false);
+
+		// The hero on its left, then on its right: each is struck and knocked away.
+		Until(() => health.health < 12, 5);
+		Assert.Equal(10, health.health);
+		Assert.Equal(-0.5f, X(hero), 2);
+		Assert.Null(GameObject.Find("Fireball(Clone)"));
+		hero.transform.position = new Vector3(X(boss) + 1.2f, 0, 0);
+		float x = X(hero);
+		Until(() => health.health < 10, 5);
+		Assert.False(final.frontAttack);
+		Assert.Equal(8, health.health);
+		Assert.Equal(x + 0.5f, X(hero), 2);
+
+		// The hero faces it behind a shield: blocked.
+		hero.transform.position = new Vector3(X(boss) - 1.2f, 0, 0);
+		HitThenBlockAgain(hero, health, sound, false);
+
+		// Every hitsTillTeleport hits it teleports, and the count falls to 2.
+		for (int i = 0; i < 3; i++) boss.SendMessage("StrongDamage", 0);
+		Assert.InRange(X(boss), 19.5f, 20.5f);
+		Assert.False(boss.GetComponent<SpriteRenderer>().enabled);
+		Host.Run(0.6f);
+		Assert.True(boss.GetComponent<SpriteRenderer>().enabled);
+		Assert.Equal(2, final.hitsTillTeleport);
+		boss.transform.position = new Vector3(50, 0, 0);
+		boss.SendMessage("LightDamage", 0);
+		boss.SendMessage("LightDamage2", 0);
+		Assert.InRange(X(boss), 19.5f, 20.5f);
+		Assert.Equal(2, final.hitsTillTeleport);
+	}
+}
