@@ -10,7 +10,6 @@ static class Play
 	/// <summary>A fresh world: no objects, no save, time at 0.</summary>
 	public static void Fresh()
 	{
-		foreach (var e in Host.errors) System.IO.File.AppendAllText("/tmp/errs.txt", e.ToString() + "\n----\n");
 		Steamworks.Callback<Steamworks.GameOverlayActivated_t>.Clear();
 		Steamworks.SteamManager.StartClient(false);
 		Host.Reset();
