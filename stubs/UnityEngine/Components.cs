@@ -46,15 +46,12 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1;
 		public float pitch { get; set; } = 1;
-		public bool isPlaying { get; private set; }
-
 		/// <summary>The host's read-back: the clip this source last played and at what volume.</summary>
 		public AudioClip lastClip { get; private set; }
 		public float lastVolume { get; private set; }
 
 		public void Play()
 		{
-			isPlaying = true;
 			lastClip = clip;
 			lastVolume = volume;
 		}

@@ -79,8 +79,6 @@ namespace UnityEngine
 		public Transform transform { get; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -339,8 +337,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName); }
-
-		public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
