@@ -1,17 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class BossTests
 {
-	static float X(Component c) { return c.transform.position.x; }
-	static float X(GameObject g) { return g.transform.position.x; }
-
-	static void Until(System.Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++) Host.Frame();
-		Assert.True(done());
-	}
-
 	/// <summary>One hero on the stage (the second one stands by, unused).</summary>
 	static (GameObject, PlayerHeath, AudioSource) Arena()
 	{

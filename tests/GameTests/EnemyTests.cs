@@ -1,19 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class EnemyTests
 {
-	static float X(Component c) { return c.transform.position.x; }
-	static float X(GameObject g) { return g.transform.position.x; }
-
-	/// <summary>Frames until the condition holds, at most the given seconds.</summary>
-	static void Until(System.Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++) Host.Frame();
-		Assert.True(done());
-	}
-
 	[Fact]
 	public void J20_EnemyChasesSwingsAndIsBlockedByAFacingShield()
 	{

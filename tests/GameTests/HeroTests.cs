@@ -1,11 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class HeroTests
 {
-	static float X(GameObject go) { return go.transform.position.x; }
-
 	[Fact]
 	public void J13_BothHeroesWalkRunAndSlowBehindTheShield()
 	{

@@ -73,5 +73,15 @@ static class Play
 		Host.SetButton(button, false);
 	}
 
+	public static float X(Component c) { return c.transform.position.x; }
+	public static float X(GameObject g) { return g.transform.position.x; }
+
+	/// <summary>Frames until the condition holds, at most the given seconds.</summary>
+	public static void Until(System.Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 60 && !done(); i++) Host.Frame();
+		Assert.True(done());
+	}
+
 	public static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 }

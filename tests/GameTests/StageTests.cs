@@ -1,11 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class StageTests
 {
-	static float X(Component c) { return c.transform.position.x; }
-	static float X(GameObject g) { return g.transform.position.x; }
-
 	static GameObject At(float x, float z, string name, params System.Type[] components)
 	{
 		var go = new GameObject(name, components);
