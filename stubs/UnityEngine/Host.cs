@@ -104,13 +104,19 @@ namespace UnityEngine
 				if (co.Ready()) Safely(co.Step);
 			}
 			coroutines.RemoveAll(co => co.done || co.owner.destroyed);
-			foreach (Camera cam in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).ToList())
+			foreach (Camera cam in Active<Camera>())
 				if (cam.enabled)
 					foreach (MonoBehaviour b in cam.gameObject.Behaviours(false)) Safely(() => b.Call("OnPreCull"));
 			DestroyQueued();
 		}
 
-		static void Safely(Action action)
+		/// <summary>The components of a type on the active objects, as they stand now.</summary>
+		internal static List<T> Active<T>()
+		{
+			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
+		}
+
+		internal static void Safely(Action action)
 		{
 			try { action(); }
 			catch (Exception e)
@@ -122,14 +128,13 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Running()
 		{
-			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Behaviours(false))
-				.Where(b => b.started && b.enabled).ToList()
+			return Active<MonoBehaviour>().Where(b => b.started && b.enabled).ToList()
 				.Where(b => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy);
 		}
 
 		static void StartPending()
 		{
-			List<MonoBehaviour> all = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Behaviours(false)).ToList();
+			List<MonoBehaviour> all = Active<MonoBehaviour>();
 			foreach (MonoBehaviour b in all.Where(b => !b.awoken))
 			{
 				b.awoken = true;

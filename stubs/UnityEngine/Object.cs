@@ -300,13 +300,18 @@ namespace UnityEngine
 			MethodInfo[] found = Methods(GetType(), methodName);
 			if (found.Length == 0) return false;
 			MethodInfo m = found.FirstOrDefault(x => x.GetParameters().Length == (hasValue && value != null ? 1 : 0)) ?? found[0];
+			if (Invoke(m, value) is IEnumerator routine) StartCoroutine(routine, methodName);
+			return true;
+		}
+
+		/// <summary>Calls the method with the value converted to its parameter, if it has one; the
+		/// script's own exception comes out, not the reflection wrapper.</summary>
+		object Invoke(MethodInfo m, object value)
+		{
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? new object[0] : new[] { Convert(value, ps[0].ParameterType) };
-			object result;
-			try { result = m.Invoke(this, args); }
+			try { return m.Invoke(this, args); }
 			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
-			if (result is IEnumerator routine) StartCoroutine(routine, methodName);
-			return true;
 		}
 
 		static object Convert(object value, Type type)
@@ -323,9 +328,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			MethodInfo m = Methods(GetType(), methodName).First();
-			object[] args = m.GetParameters().Length == 0 ? new object[0] : new[] { Convert(value, m.GetParameters()[0].ParameterType) };
-			return StartCoroutine((IEnumerator)m.Invoke(this, args), methodName);
+			return StartCoroutine((IEnumerator)Invoke(Methods(GetType(), methodName).First(), value), methodName);
 		}
 
 		Coroutine StartCoroutine(IEnumerator routine, string methodName)

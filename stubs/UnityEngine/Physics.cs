@@ -83,7 +83,7 @@ namespace UnityEngine
 
 		static List<Collider> All()
 		{
-			return Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.Takes).ToList();
+			return Host.Active<Collider>().Where(c => c.Takes).ToList();
 		}
 
 		/// <summary>The nearest box the ray enters within maxDistance; boxes holding the origin are skipped.</summary>
@@ -153,17 +153,24 @@ namespace UnityEngine
 		/// <summary>One fixed step: rigidbodies move by their velocity, then new overlaps send their messages.</summary>
 		internal static void Simulate()
 		{
-			foreach (Rigidbody body in Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
+			foreach (Rigidbody body in Host.Active<Rigidbody>())
 				body.transform.position += body.velocity * Time.fixedDeltaTime;
 			List<Collider> all = All();
+			var min = new Vector3[all.Count];
+			var max = new Vector3[all.Count];
+			var moves = new bool[all.Count];
+			for (int i = 0; i < all.Count; i++)
+			{
+				all[i].Bounds(out min[i], out max[i]);
+				moves[i] = Moves(all[i].gameObject);
+			}
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (a.gameObject == b.gameObject || ignored.Contains((a, b)) || !(Moves(a.gameObject) || Moves(b.gameObject))) continue;
-					a.Bounds(out Vector3 amin, out Vector3 amax);
-					b.Bounds(out Vector3 bmin, out Vector3 bmax);
+					if (a.gameObject == b.gameObject || ignored.Contains((a, b)) || !(moves[i] || moves[j])) continue;
+					Vector3 amin = min[i], amax = max[i], bmin = min[j], bmax = max[j];
 					if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
@@ -186,12 +193,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour m in to.gameObject.Behaviours(false))
 				if (!m.destroyed && to.gameObject.activeInHierarchy)
-					try { m.Call(message, value, true); }
-					catch (Exception e)
-					{
-						Host.errors.Add(e);
-						Debug.LogError(e);
-					}
+					Host.Safely(() => m.Call(message, value, true));
 		}
 
 		internal static void Reset()
