@@ -7,10 +7,7 @@ public class BossTests
 	/// <summary>One hero on the stage (the second one stands by, unused).</summary>
 	static (GameObject, PlayerHeath, AudioSource) Arena()
 	{
-		Play.Fresh();
-		AudioSource sound = Stage.World();
-		var (one, two) = Stage.Heroes(1, 1);
-		two.SetActive(false);
+		var (one, sound) = Stage.Solo();
 		return (one, one.GetComponent<PlayerHeath>(), sound);
 	}
 
@@ -128,16 +125,9 @@ public class BossTests
 		Assert.Equal("Smash1", Play.Last(sound));
 		Until(() => Stage.Playing(golem.gameObject, "RESET"), 2);
 
-		var life = golem.GetComponent<GolemHealth>();
-		life.health = 15;
-		Host.Frame();
-		Assert.Equal((3.5f, 3f), (golem.speed, golem.smashTime));
-		life.health = 10;
-		Host.Frame();
-		Assert.Equal((4f, 2.5f), (golem.speed, golem.smashTime));
+		Phases(golem.GetComponent<GolemHealth>(), () => (golem.speed, golem.smashTime), (3.5f, 3f), (4f, 2.5f));
 
 		// A hero in view is swung at: damage and a far knock, or a broken shield.
-		life.health = 30;
 		golem.speed = 0;
 		Until(() => !golem.animator.GetBool("Anim"), 4);
 		hero.transform.position = new Vector3(X(golem) - 1.2f, 0, 0);
@@ -148,6 +138,19 @@ public class BossTests
 		Assert.Equal(x - 3, X(hero), 2);
 		hero.transform.position = new Vector3(X(golem) - 1.2f, 0, 0);
 		HitThenBlockAgain(hero, health, sound);
+	}
+
+	/// <summary>At half and at a third of its 30 health the boss takes the given speed and smash
+	/// time; its health is then full again.</summary>
+	static void Phases(GolemHealth life, System.Func<(float, float)> pace, (float, float) half, (float, float) third)
+	{
+		life.health = 15;
+		Host.Frame();
+		Assert.Equal(half, pace());
+		life.health = 10;
+		Host.Frame();
+		Assert.Equal(third, pace());
+		life.health = 30;
 	}
 
 	/// <summary>The hero raises the shield facing the boss: knocked back (the shield broken where
@@ -190,15 +193,8 @@ public class BossTests
 		Host.Run(0.8f);
 		Assert.False(wall.activeSelf);
 
-		var life = demon.GetComponent<GolemHealth>();
-		life.health = 15;
-		Host.Frame();
-		Assert.Equal((4f, 1.5f), (demon.speed, demon.smashTime));
-		life.health = 10;
-		Host.Frame();
-		Assert.Equal((4.5f, 1f), (demon.speed, demon.smashTime));
+		Phases(demon.GetComponent<GolemHealth>(), () => (demon.speed, demon.smashTime), (4f, 1.5f), (4.5f, 1f));
 
-		life.health = 30;
 		demon.speed = 0;
 		Until(() => !demon.animator.GetBool("Anim"), 4);
 		hero.transform.position = new Vector3(X(demon) - 1.2f, 0, 0);
@@ -251,13 +247,7 @@ public class BossTests
 		Host.Frame();
 		Assert.Equal(4 * 2.5f / 60, X(mech) - x, 2);
 
-		var life = mech.GetComponent<GolemHealth>();
-		life.health = 15;
-		Host.Frame();
-		Assert.Equal((6f, 2f), (mech.speed, mech.smashTime));
-		life.health = 10;
-		Host.Frame();
-		Assert.Equal((7f, 1.5f), (mech.speed, mech.smashTime));
+		Phases(mech.GetComponent<GolemHealth>(), () => (mech.speed, mech.smashTime), (6f, 2f), (7f, 1.5f));
 
 		// Next time round, once the missile is spent, the hero waits behind a raised shield.
 		Until(() => Stage.Playing(mech.gameObject, "RANGED"), 6);

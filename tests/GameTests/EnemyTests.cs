@@ -8,10 +8,7 @@ public class EnemyTests
 	[Fact]
 	public void J20_EnemyChasesSwingsAndIsBlockedByAFacingShield()
 	{
-		Play.Fresh();
-		AudioSource sound = Stage.World();
-		var (one, two) = Stage.Heroes(1, 1);
-		two.SetActive(false);
+		var (one, sound) = Stage.Solo();
 		var ai = Stage.Enemy(5, 0, typeof(EnemyAI)).GetComponent<EnemyAI>();
 		var health = one.GetComponent<PlayerHeath>();
 		Host.Run(1);
@@ -37,7 +34,8 @@ public class EnemyTests
 		// Two heroes: the nearer is chased, harder while both live.
 		Play.Fresh();
 		Stage.World();
-		(one, two) = Stage.Heroes(2, 1);
+		var (first, two) = Stage.Heroes(2, 1);
+		one = first;
 		two.transform.position = new Vector3(3, 0, 0);
 		ai = Stage.Enemy(6, 0, typeof(EnemyAI)).GetComponent<EnemyAI>();
 		Host.Run(0.2f);
@@ -52,10 +50,7 @@ public class EnemyTests
 		Assert.Equal((1f, 2f), (ai.speed, ai.damage));
 
 		// A ranged enemy fires once when the hero is within 8.
-		Play.Fresh();
-		Stage.World();
-		(one, two) = Stage.Heroes(1, 1);
-		two.SetActive(false);
+		(one, _) = Stage.Solo();
 		GameObject shooter = Stage.Enemy(6, 0, typeof(EnemyAI));
 		ai = shooter.GetComponent<EnemyAI>();
 		ai.rangedPercentage = 1;
@@ -225,10 +220,7 @@ public class EnemyTests
 	[Fact]
 	public void J24_SpawnersBringEnemiesAndCannonballs()
 	{
-		Play.Fresh();
-		Stage.World();
-		var (one, two) = Stage.Heroes(1, 1);
-		two.SetActive(false);
+		var (one, _) = Stage.Solo();
 		Transform minion = Stage.Prefab("Minion", "Enemy");
 		Camera.main.GetComponent<Camera1>().enabled = false;
 		var spawner = Play.Make("Spawner", typeof(Spawner)).GetComponent<Spawner>();

@@ -313,10 +313,7 @@ public class HeroTests
 		Assert.Equal("LevelSelect", Play.Scene);
 
 		// One player with points to spend: half a heal, then the upgrade screen.
-		Play.Fresh();
-		Stage.Sounds();
-		(one, _) = Stage.Heroes(1, 1);
-		two.SetActive(false);
+		(one, _) = Stage.Solo();
 		PlayerPrefs.SetFloat("skillPoints1", 4);
 		health1 = one.GetComponent<PlayerHeath>();
 		Host.Run(0.2f);

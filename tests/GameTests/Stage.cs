@@ -112,6 +112,17 @@ static class Stage
 		return Sounds();
 	}
 
+	/// <summary>A fresh one-player stage: the world and player one's hero; player two's hero
+	/// stands by, inactive.</summary>
+	public static (GameObject, AudioSource) Solo()
+	{
+		Play.Fresh();
+		AudioSource sound = World();
+		var (one, two) = Heroes(1, 1);
+		two.SetActive(false);
+		return (one, sound);
+	}
+
 	/// <summary>An enemy tagged Enemy with the given scripts and the Inspector values a stage sets.</summary>
 	public static GameObject Enemy(float x, float z, params System.Type[] scripts)
 	{

@@ -26,10 +26,7 @@ public class StageTests
 	[Fact]
 	public void J32_CameraKeepsTheHerosPaceStopsForCrowdsAndRunsToTheBoss()
 	{
-		Play.Fresh();
-		Stage.World();
-		var (one, two) = Stage.Heroes(1, 1);
-		two.SetActive(false);
+		var (one, _) = Stage.Solo();
 		one.transform.position = new Vector3(1, 0, 0);
 		var cam = Camera.main.GetComponent<Camera1>();
 		var back = At(0, 10, "Background", typeof(Background));
@@ -75,7 +72,8 @@ public class StageTests
 		// Two players with the first one down: the camera keeps the second one's pace.
 		Play.Fresh();
 		Stage.World();
-		(one, two) = Stage.Heroes(2, 1);
+		var (first, two) = Stage.Heroes(2, 1);
+		one = first;
 		two.transform.position = new Vector3(2, 0, 3);
 		cam = Camera.main.GetComponent<Camera1>();
 		Host.Run(0.2f);
@@ -157,28 +155,22 @@ public class StageTests
 		Host.Run(3);
 		Assert.Equal("Upgrade", Play.Scene);
 
-		(wall, _, end) = Arena(0, true);
-		Host.Run(0.2f);
-		wall.boss.SetActive(true);
-		wall.boss.GetComponent<Animator>().SetBool("Death", true);
-		Host.Run(1.1f);
-		Assert.Equal("Credits", Play.Scene);
-
-		(wall, _, end) = Arena(0, false);
-		Host.Run(0.2f);
-		wall.boss.SetActive(true);
-		wall.boss.GetComponent<Animator>().SetBool("Death", true);
-		Host.Run(5.2f);
-		Assert.Equal("LevelSelect", Play.Scene);
+		// With no points to spend: the credits after the last level, else the level select.
+		foreach (var (lastLevel, seconds, scene) in new[] { (true, 1.1f, "Credits"), (false, 5.2f, "LevelSelect") })
+		{
+			(wall, _, _) = Arena(0, lastLevel);
+			Host.Run(0.2f);
+			wall.boss.SetActive(true);
+			wall.boss.GetComponent<Animator>().SetBool("Death", true);
+			Host.Run(seconds);
+			Assert.Equal(scene, Play.Scene);
+		}
 	}
 
 	[Fact]
 	public void J34_PickupsPowerUpTheHeroAndHazardsHurtIt()
 	{
-		Play.Fresh();
-		AudioSource sfx = Stage.World();
-		var (hero, two) = Stage.Heroes(1, 1);
-		two.SetActive(false);
+		var (hero, sfx) = Stage.Solo();
 		var pistolTutor = Play.Wire(At(0, 50, "Pistol tutorial", typeof(PupTutor)).GetComponent<PupTutor>(), false);
 		pistolTutor.tag = "PistolTutorial";
 		var rumTutor = Play.Wire(At(0, 50, "Rum tutorial", typeof(PupTutor)).GetComponent<PupTutor>(), false);
@@ -213,9 +205,7 @@ public class StageTests
 		Assert.Equal("PistolPower", Play.Last(sfx));
 		Assert.Equal(1, PlayerPrefs.GetFloat("ammo"));
 		Host.Run(2.1f);
-		Host.SetButton("Roll", true);
-		Host.Frame();
-		Host.SetButton("Roll", false);
+		Play.Press("Roll");
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(pistol == null);
 		var second = At(6, 0, "Pistol", typeof(BoxCollider), typeof(PistolPowerup));
@@ -234,9 +224,7 @@ public class StageTests
 		Assert.Equal("Rum1", Play.Last(sfx));
 		Assert.True(rum == null);
 		Host.Run(2.1f);
-		Host.SetButton("Roll", true);
-		Host.Frame();
-		Host.SetButton("Roll", false);
+		Play.Press("Roll");
 		Host.Run(6.2f);
 
 		// A barrel breaks when slashed and drops its rum.
