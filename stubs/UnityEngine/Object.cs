@@ -158,13 +158,18 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		/// <summary>Calls the method on every MonoBehaviour of this object that has one.</summary>
+		/// <summary>Calls the method on every MonoBehaviour of this object that has one; a receiver's
+		/// exception is logged as in the frame loop, and the others and the sender go on.</summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			if (activeInHierarchy)
 				foreach (MonoBehaviour b in Behaviours(false))
-					if (!b.destroyed) received |= b.Call(methodName, value, true);
+					if (!b.destroyed && MonoBehaviour.Methods(b.GetType(), methodName).Length > 0)
+					{
+						received = true;
+						Host.Safely(() => b.Call(methodName, value, true));
+					}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
@@ -283,7 +288,7 @@ namespace UnityEngine
 
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 
-		static MethodInfo[] Methods(Type type, string name)
+		internal static MethodInfo[] Methods(Type type, string name)
 		{
 			if (methods.TryGetValue((type, name), out MethodInfo[] found)) return found;
 			var list = new List<MethodInfo>();
