@@ -31,6 +31,7 @@ public class Camera1 : MonoBehaviour {
 			Hero1 = GameObject.FindGameObjectWithTag("Player");
 		if (players == 2 || firstPlayer == 2)
 			Hero2 = GameObject.FindGameObjectWithTag("Player2");
+		player = (players == 2 || firstPlayer == 1) ? Hero1 : Hero2;
 	}
 
 	void Update() {

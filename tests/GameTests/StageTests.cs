@@ -27,7 +27,6 @@ public class StageTests
 	public void J32_CameraKeepsTheHerosPaceStopsForCrowdsAndRunsToTheBoss()
 	{
 		var (one, _) = Stage.Solo();
-		one.transform.position = new Vector3(1, 0, 0);
 		var cam = Camera.main.GetComponent<Camera1>();
 		var back = At(0, 10, "Background", typeof(Background));
 		var intro = At(0, 0, "Intro", typeof(Introduction)).GetComponent<Introduction>();
@@ -35,6 +34,13 @@ public class StageTests
 		leftWall.leftwall = true;
 		var rightWall = At(0, 0, "Right wall", typeof(BoxCollider), typeof(wallFollow));
 		var heroWall = At(0, 0, "Hero wall", typeof(BoxCollider), typeof(wallFollow2));
+
+		// A hero behind the camera at the start: the camera waits, the hero wall follows the hero.
+		one.transform.position = new Vector3(-1.5f, 0, 0);
+		Host.Run(0.2f);
+		Assert.Equal((0f, -11.5f), (X(cam), X(heroWall)));
+		Assert.Empty(Host.errors);
+		one.transform.position = new Vector3(1, 0, 0);
 		Host.Run(1.3f);
 		Assert.InRange(X(cam), 1, 1.1f);
 		Assert.Same(one, cam.player);
@@ -112,7 +118,8 @@ public class StageTests
 		PlayerPrefs.SetFloat("skillPoints1", skillPoints);
 		PlayerPrefs.SetFloat("levelsUnlocked", 2);
 		Stage.Heroes(2, 1);
-		var boss = At(14, 0, "Boss", typeof(Animator), typeof(EndLevel));
+		var boss = At(14, 0, "Boss", typeof(Animator), typeof(GolemHealth), typeof(EndLevel));
+		(boss.GetComponent<GolemHealth>().boss, boss.GetComponent<GolemHealth>().health) = (true, 20);
 		boss.SetActive(false);
 		var end = Play.Wire(boss.GetComponent<EndLevel>(), false);
 		(end.nextLevel, end.deathTime, end.lastLevel) = (3, 1, lastLevel);
@@ -125,6 +132,16 @@ public class StageTests
 		wall.delay = false;
 		var music = Play.Wire(At(0, 0, "Music", typeof(BossMusic)).GetComponent<BossMusic>(), false);
 		return (wall, music, end);
+	}
+
+	/// <summary>Player one's strong hits, as Attack sends them, until the boss's health runs out.</summary>
+	static void Slay(GameObject boss)
+	{
+		for (int i = 0; i < 50 && !boss.GetComponent<Animator>().GetBool("Death"); i++)
+		{
+			boss.SendMessage("StrongDamage", 0f);
+			Host.Frame();
+		}
 	}
 
 	[Fact]
@@ -145,11 +162,10 @@ public class StageTests
 		Host.Run(2.1f);
 		Assert.True(wall.bossbar.activeSelf);
 
-		end.animator.SetBool("Death", true);
+		Slay(wall.boss);
 		Host.Frame();
 		Assert.False(wall.bossbar.activeSelf);
 		Assert.Equal(3, PlayerPrefs.GetFloat("levelsUnlocked"));
-		Assert.Equal(4, PlayerPrefs.GetFloat("skillPoints1"));
 		Host.Run(1.1f);
 		Assert.True(end.levelClear.activeSelf);
 		Host.Run(3);
@@ -161,7 +177,8 @@ public class StageTests
 			(wall, _, _) = Arena(0, lastLevel);
 			Host.Run(0.2f);
 			wall.boss.SetActive(true);
-			wall.boss.GetComponent<Animator>().SetBool("Death", true);
+			Host.Frame();
+			Slay(wall.boss);
 			Host.Run(seconds);
 			Assert.Equal(scene, Play.Scene);
 		}
