@@ -110,9 +110,9 @@ public class FinalBoss : MonoBehaviour
     IEnumerator Teleport()
     {
         spriteRenderer.enabled = false;
-        // Random.Range with int arguments excludes the upper bound, so picks run 0 to Length-2;
-        // with one spot this returns 0, with an empty array the index throws.
-        x = Random.Range(0, teleSpots.Length - 1);
+        // Random.Range with int arguments excludes the upper bound, so picks run 0 to Length-1;
+        // with an empty array the index throws.
+        x = Random.Range(0, teleSpots.Length);
         transform.position = teleSpots[x].transform.position;
         yield return new WaitForSeconds(0.5f);
         spriteRenderer.enabled = true;

@@ -75,12 +75,12 @@ public class Triton : MonoBehaviour {
 
 		// At exactly zero horizontal velocity both branches run, so the second one wins and
 		// frontAttack ends true with a leftward ray.
-		if (bossVel.x <= 0) {
+		if (bossVel.x >= 0) {
 			frontAttack = false;
 			DirectionRay1 = transform.TransformDirection(Vector3.right);
 		}
 
-		if (bossVel.x >= 0) {
+		if (bossVel.x <= 0) {
 			frontAttack = true;
 			DirectionRay1 = transform.TransformDirection(Vector3.left);
 		}

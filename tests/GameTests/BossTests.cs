@@ -84,26 +84,34 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J27_TritonWalksItsRouteAndStrikesLeftWhenStanding()
+	public void J27_TritonWalksItsRouteAndStrikesTheWayItFaces()
 	{
 		var (hero, health, sound) = Arena();
 		hero.transform.position = new Vector3(0, 0, 20);
 		var triton = Boss<Triton>(8, 10, 4, 2, 12);
 		triton.speed = 4;
+		triton.animWait = 0;
+
+		// Walking right, it strikes a hero in its path ahead and knocks it right.
+		Host.Run(0.2f);
+		hero.transform.position = new Vector3(X(triton) + 1.2f, 0, 0);
+		float start = X(hero);
+		Until(() => health.health < 12, 1);
+		Assert.Equal(10, health.health);
+		Assert.Equal(start + 0.5f, X(hero), 2);
+		hero.transform.position = new Vector3(0, 0, 20);
+
 		Until(() => triton.nextTarget == 2, 2);
 		Assert.Equal(-1, triton.transform.localScale.x);
 		Until(() => triton.nextTarget != 2, 3);
 		Assert.Contains(triton.nextTarget, new[] { 3, 4 });
+
+		// Standing, it strikes left; a shield facing it blocks.
 		triton.speed = 0;
 		hero.transform.position = new Vector3(X(triton) - 1.2f, 0, 0);
 		Host.Frame();
 		Host.Frame();
 		Assert.True(triton.frontAttack);
-		float start = X(hero);
-		Until(() => health.health < 12, 3);
-		Assert.Equal(10, health.health);
-		Assert.Equal(start - 0.5f, X(hero), 2);
-		hero.transform.position = new Vector3(X(triton) - 1.2f, 0, 0);
 		HitThenBlockAgain(hero, health, sound);
 	}
 
@@ -294,17 +302,24 @@ public class BossTests
 		hero.transform.position = new Vector3(X(boss) - 1.2f, 0, 0);
 		HitThenBlockAgain(hero, health, sound, false);
 
-		// Every hitsTillTeleport hits it teleports, and the count falls to 2.
+		// Every hitsTillTeleport hits it teleports to one of its spots, and the count falls to 2;
+		// in turn it reaches every spot, the last one too.
+		var reached = new System.Collections.Generic.HashSet<int>();
+		int Spot() => System.Array.FindIndex(final.teleSpots, s => System.Math.Abs(X(boss) - s.position.x) < 0.5f);
 		for (int i = 0; i < 3; i++) boss.SendMessage("StrongDamage", 0);
-		Assert.InRange(X(boss), 19.5f, 20.5f);
+		reached.Add(Spot());
 		Assert.False(boss.GetComponent<SpriteRenderer>().enabled);
 		Host.Run(0.6f);
 		Assert.True(boss.GetComponent<SpriteRenderer>().enabled);
 		Assert.Equal(2, final.hitsTillTeleport);
-		boss.transform.position = new Vector3(50, 0, 0);
-		boss.SendMessage("LightDamage", 0);
-		boss.SendMessage("LightDamage2", 0);
-		Assert.InRange(X(boss), 19.5f, 20.5f);
+		for (int i = 0; i < 5 && reached.Count < 2; i++)
+		{
+			boss.transform.position = new Vector3(50, 0, 0);
+			boss.SendMessage("LightDamage", 0);
+			boss.SendMessage("LightDamage2", 0);
+			reached.Add(Spot());
+		}
+		Assert.Equal(new[] { 0, 1 }, System.Linq.Enumerable.Order(reached));
 		Assert.Equal(2, final.hitsTillTeleport);
 	}
 }
