@@ -46,7 +46,7 @@ public class Spawner : MonoBehaviour {
 		if((players == 2 || firstPlayer == 1) && transform.position.x - player1.transform.position.x <= closetowall) {
 			spawn();
 		}
-		if((players == 2 || firstPlayer == 2) && transform.position.x - player2.transform.position.x <= closetowall) {
+		else if((players == 2 || firstPlayer == 2) && transform.position.x - player2.transform.position.x <= closetowall) {
 			spawn();
 		}
 	}

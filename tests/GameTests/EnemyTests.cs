@@ -56,15 +56,14 @@ public class EnemyTests
 		ai.rangedPercentage = 1;
 		ai.shootForce = 50000;
 		ai.myMuzzle = shooter.transform;
-		ai.bulletPrefab = Stage.Prefab("Shot", "Untagged", typeof(BoxCollider), typeof(Rigidbody));
+		ai.bulletPrefab = Stage.Prefab("Shot", "Shot", typeof(BoxCollider), typeof(Rigidbody));
 		Host.Run(0.1f);
 		Assert.True(Stage.Playing(shooter, "RANGED"));
 		Host.Run(0.6f);
-		var shot = GameObject.Find("Shot(Clone)");
+		var shot = GameObject.FindWithTag("Shot");
 		Assert.True(shot.GetComponent<Rigidbody>().velocity.x < 0);
-		shot.SetActive(false);
 		Host.Run(2);
-		Assert.Null(GameObject.Find("Shot(Clone)"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("Shot"));
 	}
 
 	[Fact]
@@ -220,21 +219,30 @@ public class EnemyTests
 	[Fact]
 	public void J24_SpawnersBringEnemiesAndCannonballs()
 	{
-		var (one, _) = Stage.Solo();
-		Transform minion = Stage.Prefab("Minion", "Enemy");
-		Camera.main.GetComponent<Camera1>().enabled = false;
-		var spawner = Play.Make("Spawner", typeof(Spawner)).GetComponent<Spawner>();
-		spawner.transform.position = new Vector3(3, 0, 0);
-		spawner.Enemy = minion;
-		spawner.front = spawner.back = true;
-		Host.Run(0.5f);
-		Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
-		one.transform.position = new Vector3(2.1f, 0, 0);
-		Host.Frame();
-		Host.Frame();
-		Assert.True(spawner == null);
-		float[] xs = System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("Enemy"), e => e.transform.position.x);
-		Assert.Equal(new[] { -9f, 9f }, xs);
+		// Both heroes reaching it in the same frame, then one hero: one enemy at each place it sets.
+		Transform minion = null;
+		foreach (float players in new[] { 2f, 1f })
+		{
+			Play.Fresh();
+			Stage.World();
+			var (one, two) = Stage.Heroes(players, 1);
+			two.SetActive(players == 2);
+			minion = Stage.Prefab("Minion", "Enemy");
+			Camera.main.GetComponent<Camera1>().enabled = false;
+			var spawner = Play.Make("Spawner", typeof(Spawner)).GetComponent<Spawner>();
+			spawner.transform.position = new Vector3(3, 0, 0);
+			spawner.Enemy = minion;
+			spawner.front = spawner.back = true;
+			Host.Run(0.5f);
+			Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
+			one.transform.position = new Vector3(2.1f, 0, 0);
+			two.transform.position = new Vector3(2.1f, 0, 3);
+			Host.Frame();
+			Host.Frame();
+			Assert.True(spawner == null);
+			float[] xs = System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("Enemy"), e => e.transform.position.x);
+			Assert.Equal(new[] { -9f, 9f }, xs);
+		}
 
 		// The boss spawner: a cannonball falls, strikes, fades and goes; an enemy on its own timer.
 		var cannon = Host.Prefab(new GameObject("Cannon"));
