@@ -91,6 +91,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Infinity = float.PositiveInfinity;
+
 		public static float Abs(float f) { return Math.Abs(f); }
 
 		public static float PingPong(float t, float length)

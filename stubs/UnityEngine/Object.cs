@@ -76,6 +76,7 @@ namespace UnityEngine
 		bool selfActive = true;
 
 		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
 		public Transform transform { get; }
 		public GameObject gameObject { get { return this; } }
 
@@ -203,7 +204,7 @@ namespace UnityEngine
 
 		GameObject CopyTree(Dictionary<Object, Object> map, Transform parent)
 		{
-			var go = new GameObject(name) { tag = tag, selfActive = selfActive };
+			var go = new GameObject(name) { tag = tag, layer = layer, selfActive = selfActive };
 			map[this] = go;
 			map[transform] = go.transform;
 			go.transform.CopyLocal(transform);

@@ -86,8 +86,14 @@ namespace UnityEngine
 			return Host.Active<Collider>().Where(c => c.Takes).ToList();
 		}
 
-		/// <summary>The nearest box the ray enters within maxDistance; boxes holding the origin are skipped.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(origin, direction, out hitInfo, maxDistance, -1);
+		}
+
+		/// <summary>The nearest box the ray enters within maxDistance on a layer in layerMask; boxes
+		/// holding the origin are skipped.</summary>
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default(RaycastHit);
 			float length = direction.magnitude;
@@ -96,6 +102,7 @@ namespace UnityEngine
 			float best = float.MaxValue;
 			foreach (Collider c in All())
 			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				c.Bounds(out Vector3 min, out Vector3 max);
 				if (Inside(origin, min, max)) continue;
 				if (Enter(origin, d, min, max, out float t) && t <= maxDistance && t < best)
