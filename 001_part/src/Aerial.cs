@@ -72,7 +72,7 @@ public class Aerial : MonoBehaviour {
 		Destroy(gameObject);
 	}
 
-	public virtual void getDamage ()
+	public virtual void getDamage (float damage)
 	{ 
 		aerialDamage = damage;
 	}

@@ -43,6 +43,7 @@ public class Attack : MonoBehaviour
     private GameObject SFX;
     private Vector3 DirectionRay1;
     private bool madeNoise = true;
+    private int powerups;
     // Use this for initialization
     public virtual IEnumerator Start() {
         PlayerPrefs.SetFloat("musicPlaying",0);
@@ -328,12 +329,16 @@ public class Attack : MonoBehaviour
     }
     public virtual IEnumerator attackPowerup () {
         // Multiplies by strengthPowerup, 30 by default: a LightHit of 8 becomes 240. A second
-        // powerup during the timer multiplies again.
-        LightHit = (int)(LightHit * strengthPowerup);
-        StrongHit = (int)(StrongHit * strengthPowerup);
+        // powerup during the timer does not multiply again; it lasts until its own timer ends.
+        if (powerups++ == 0)
+        {
+            LightHit = (int)(LightHit * strengthPowerup);
+            StrongHit = (int)(StrongHit * strengthPowerup);
+        }
         yield return new WaitForSeconds (powerupTimer);
         // Rerunning Start rebuilds damage from the saved stats and level, which ends the boost.
         // For 0.1 s the boosted values remain.
-        StartCoroutine(Start());
+        if (--powerups == 0)
+            StartCoroutine(Start());
     }
 }

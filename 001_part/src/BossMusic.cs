@@ -9,6 +9,7 @@ public class BossMusic : MonoBehaviour
     public bool bossEnabled;
     public bool nonlooping;
     private GameObject bossWall;
+    private bool nextTrackStarted;
 
     public virtual void Start() => bossWall = GameObject.FindGameObjectWithTag("Respawn");
 
@@ -25,15 +26,20 @@ public class BossMusic : MonoBehaviour
 
         if (bossEnabled)
         {
-            bossMusic.SetActive(true);
-            if (nonlooping) StartCoroutine(nextTrack());
+            // Once nextTrack has brought in bossMusic2, bossMusic stays off.
+            bossMusic.SetActive(!(nonlooping && bossMusic2.activeSelf));
+            if (nonlooping && !nextTrackStarted)
+            {
+                nextTrackStarted = true;
+                StartCoroutine(nextTrack());
+            }
         }
         else
             bossMusic.SetActive(false);
     }
 
     /// <summary>
-    /// After 58 seconds, bossMusic is replaced by bossMusic2. This only starts when nonlooping is
+    /// After 58 seconds, bossMusic is replaced by bossMusic2. This starts once, when nonlooping is
     /// set.
     /// </summary>
     public virtual System.Collections.IEnumerator nextTrack()

@@ -56,7 +56,7 @@ public class Camera1 : MonoBehaviour {
 		}
 
 		// With both alive the camera moves only if the trailing player is within 2 units behind
-		// and the leading one within 6 ahead, keeping both in view.
+		// and the leading one within 6 ahead, keeping both in view, and at most once a frame.
 		if (!bossEnabled && !detected) {
 			if(player2alive == false && player1alive == true) {
 				if(transform.position.x - Hero1.transform.position.x <= 0) {
@@ -75,14 +75,16 @@ public class Camera1 : MonoBehaviour {
 			}
 
 			if (player1alive == true && player2alive == true && bossEnabled == false) {
+				bool moved = false;
 				if (transform.position.x - Hero1.transform.position.x >= -2) {
 					if (transform.position.x - Hero2.transform.position.x <= 6) {
 						cameraSpeed = speed1;
 						player = Hero1;
 						cameraMove ();
+						moved = true;
 					}
 				}
-				if (transform.position.x - Hero2.transform.position.x >= -2) {
+				if (!moved && transform.position.x - Hero2.transform.position.x >= -2) {
 					if (transform.position.x - Hero1.transform.position.x <= 6) {
 						cameraSpeed = speed2;
 						player = Hero2;

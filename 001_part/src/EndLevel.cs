@@ -18,6 +18,7 @@ public class EndLevel : MonoBehaviour
     private float firstPlayer;
     private float player1;
     private float player2;
+    private bool ended;
 
     public void Start()
     {
@@ -55,8 +56,12 @@ public class EndLevel : MonoBehaviour
             skillPoints2 = PlayerPrefs.GetFloat("skillPoints2");
         if (player2 == 3)
             skillPoints2 = PlayerPrefs.GetFloat("skillPoints3");
-        if (animator.GetBool("Death") == on)
+        // The Death flag stays set, so endgame is started only once.
+        if (animator.GetBool("Death") == on && !ended)
+        {
+            ended = true;
             StartCoroutine(endgame());
+        }
 
     }
 

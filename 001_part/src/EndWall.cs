@@ -67,9 +67,9 @@ public class EndWall : MonoBehaviour
 		}
 
 
-		// Binds as (one player, player 1) or player 2 dead, so a dead partner lets the survivor
-		// trigger the boss alone.
-		if (players == 1 && firstPlayer == 1 || player2alive == false)
+		// Binds as (one player, player 1) or (two players, player 2 dead), so a dead partner lets
+		// the survivor trigger the boss alone.
+		if (players == 1 && firstPlayer == 1 || players == 2 && player2alive == false)
 		if (transform.position.x - player1.transform.position.x <= closetowall &&
 			bossEnabled == false &&
             detected == false)
@@ -81,7 +81,7 @@ public class EndWall : MonoBehaviour
 			camera1.gameObject.SendMessage ("boss", null, SendMessageOptions.DontRequireReceiver);
 			}
 
-		if (players == 1 && firstPlayer == 2 || player1alive == false)
+		if (players == 1 && firstPlayer == 2 || players == 2 && player1alive == false)
 		if (transform.position.x - player2.transform.position.x <= closetowall &&
 			bossEnabled == false &&
 			detected == false)

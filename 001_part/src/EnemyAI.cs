@@ -61,7 +61,7 @@ public class EnemyAI : MonoBehaviour
 	bool twoAlive;
 	bool low = true;
 	ArrayList arr = new ArrayList();
-	int minDistance = 200;
+	float minDistance;
 	Transform closest;
 	GameObject parent;
 	
@@ -157,14 +157,14 @@ public class EnemyAI : MonoBehaviour
 		if (players == 2 && player1alive == true && player2alive == true) {
 
 
+			// minDistance starts afresh each frame, so the nearer player now is the target.
+			minDistance = Mathf.Infinity;
 			foreach(GameObject obj in arr) {
 				
 				var distance = Vector3.Distance(gameObject.transform.position, obj.transform.position);
 				if(distance < minDistance) {
 					closest = obj.transform;
-					// minDistance is never reset and is truncated to int, so a player must come
-					// closer than the smallest distance seen so far before the target changes.
-					minDistance = (int) distance;
+					minDistance = distance;
 				}
 			}
 			target = closest;
@@ -300,6 +300,8 @@ public class EnemyAI : MonoBehaviour
 			attacking = false;
 			animator.SetBool("Anim", false);
 		}
+            // Another animation (RANGED) holds Anim: no swing this time, and the next may start.
+            else canAttack = true;
 	}
 	
 	public virtual IEnumerator  CoolDown ( float someParameter  ){
@@ -380,7 +382,7 @@ public class EnemyAI : MonoBehaviour
 
 		    if (frontAttack == false && facingRight == true && shieldOn == true && playerhit == false){
                 Hit1.collider.gameObject.SendMessage ("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
-		        Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
+		        Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
 	
 		    if (frontAttack == true && shieldOn == true && facingRight == true && playerhit == false){
@@ -414,7 +416,7 @@ public class EnemyAI : MonoBehaviour
 			
 			if (frontAttack == false && facingRight2 == true && shieldOn2 == true && playerhit == false){
 				Hit1.collider.gameObject.SendMessage ("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
-				Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
+				Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
 			}
 			
 			if (frontAttack == true && shieldOn2 == true && facingRight2 == true && playerhit == false){
@@ -428,14 +430,13 @@ public class EnemyAI : MonoBehaviour
 			}
 		}
 		
-		// Hitting the shield collider knocks back the current target, which is not always the
-		// player who owns the shield.
+		// Hitting the shield collider knocks back the player who owns the shield, its parent.
 		if (Hit1.collider.gameObject.tag == "Shield"){
             SFX.SendMessage ("Block", null, SendMessageOptions.DontRequireReceiver);
 			if (frontAttack == true && playerhit == false)
-				target.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
+				Hit1.transform.parent.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
 			if (frontAttack == false && playerhit == false)
-				target.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
+				Hit1.transform.parent.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
 		}
 
         playerhit = true;

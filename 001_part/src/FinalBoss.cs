@@ -52,7 +52,7 @@ public class FinalBoss : MonoBehaviour
     private bool twoAlive;
     private bool low = true;
     private UnityScript.Lang.Array arr = new UnityScript.Lang.Array();
-    private int minDistance = 200;
+    private float minDistance;
     private Transform closest;
     private GameObject parent;
     private System.Object hitColliders;				// an array of hits for boss' enemy scan
@@ -159,15 +159,13 @@ public class FinalBoss : MonoBehaviour
             }
         }
 		if(players == 2 && player1alive && player2alive){
-		    // Picks the nearer of the two players, but minDistance is never reset, so after one
-		    // player comes close the other must come even closer to take the target.
+		    // Picks the nearer of the two players; minDistance starts afresh each frame.
+		    minDistance = Mathf.Infinity;
 		    foreach (GameObject Hey in arr) {
 			var dist = Vector3.Distance(gameObject.transform.position,Hey.transform.position);
 			if (dist < minDistance) {
 				closest = Hey.transform;
-				// The distance is truncated to an int, so 3.9 is stored as 3 and only a distance
-				// under 3 replaces this target.
-				minDistance = (int)dist;
+				minDistance = dist;
 			}
 		}
 		target = closest;
@@ -286,6 +284,7 @@ public class FinalBoss : MonoBehaviour
             attacking = false;
             animator.SetBool("Anim", false);
         }
+        else canAttack = true;                      // another animation holds Anim: no swing this time, the next may start
     }
     public IEnumerator CoolDown(float someParameter)
     {
@@ -365,7 +364,7 @@ public class FinalBoss : MonoBehaviour
             if (!(frontAttack) && facingRight && (shieldOn == true) && !playerhit)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
-                Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
+                Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
             if ((frontAttack == true) && (shieldOn == true) && facingRight && !playerhit)
             {
@@ -398,7 +397,7 @@ public class FinalBoss : MonoBehaviour
             if (!(frontAttack) && facingRight2 && (shieldOn2 == true) && !playerhit)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
-                Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
+                Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
             if ((frontAttack == true) && (shieldOn2 == true) && facingRight2 && !playerhit)
             {
@@ -425,7 +424,8 @@ public class FinalBoss : MonoBehaviour
                 target.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
         }
-        playerhit = true;								//disables replication of damage into player
+        if (Hit1.collider.gameObject.tag == "Player" || Hit1.collider.gameObject.tag == "Player2" || Hit1.collider.gameObject.tag == "Shield")
+            playerhit = true;							//disables replication of damage into player; a wall or enemy hit does not
         yield return new WaitForSeconds(0.1f);
         playerhit = false;								//enables more damage
     }

@@ -319,19 +319,19 @@ public class FireDemon : MonoBehaviour
 
         // Each ray that hits starts its own hitDetect, and all of them read the shared Hit1, so
         // later raycasts overwrite the hit that earlier coroutines see.
-        if (Physics.Raycast(rayPositionUp, DirectionRay1, out Hit1, range))
+        if (Physics.Raycast(rayPositionUp, DirectionRay1, out Hit1, range, layerMask))
             StartCoroutine(hitDetect());
 
-        if (Physics.Raycast(rayPositionDown, DirectionRay1, out Hit1, range))
+        if (Physics.Raycast(rayPositionDown, DirectionRay1, out Hit1, range, layerMask))
             StartCoroutine(hitDetect());
 
-        if (Physics.Raycast(rayPositionDown2, DirectionRay1, out Hit1, range))
+        if (Physics.Raycast(rayPositionDown2, DirectionRay1, out Hit1, range, layerMask))
             StartCoroutine(hitDetect());
 
-        if (Physics.Raycast(rayPositionDown3, DirectionRay1, out Hit1, range))
+        if (Physics.Raycast(rayPositionDown3, DirectionRay1, out Hit1, range, layerMask))
             StartCoroutine(hitDetect());
 
-        if (Physics.Raycast(rayPosition, DirectionRay1, out Hit1, range))
+        if (Physics.Raycast(rayPosition, DirectionRay1, out Hit1, range, layerMask))
             StartCoroutine(hitDetect());
 
     }
@@ -345,8 +345,6 @@ public class FireDemon : MonoBehaviour
         if (Hit1.collider.gameObject.tag == "Player")
         {
 
-            // These branches check player 1's shield state even when the hit collider belongs to
-            // Player2.
             if (!shieldOn && frontAttack == true && !playerhit)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
@@ -372,23 +370,23 @@ public class FireDemon : MonoBehaviour
 
         if (Hit1.collider.gameObject.tag == "Player2")
         {
-            if (!shieldOn && frontAttack == true && !playerhit)
+            if (!shieldOn2 && frontAttack == true && !playerhit)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("farleft", SendMessageOptions.DontRequireReceiver);
 
             }
-            if (frontAttack == true && !facingRight && shieldOn == true && !playerhit)
+            if (frontAttack == true && !facingRight2 && shieldOn2 == true && !playerhit)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("farleft", SendMessageOptions.DontRequireReceiver);
             }
-            if (!frontAttack && facingRight == true && shieldOn == true && !playerhit)
+            if (!frontAttack && facingRight2 == true && shieldOn2 == true && !playerhit)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("farleft", SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == true && shieldOn == true && facingRight == true && !playerhit)
+            if (frontAttack == true && shieldOn2 == true && facingRight2 == true && !playerhit)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("farleft", SendMessageOptions.DontRequireReceiver);

@@ -41,6 +41,9 @@ public class Health : MonoBehaviour
 	//get player hit//
 	private float playerHit;
 
+	//hits whose timer still runs//
+	private int hitsHeld;
+
 	//fetch players//
 	private float players;
 	private float firstPlayer;
@@ -114,9 +117,11 @@ public class Health : MonoBehaviour
 	//use timer so that animation maxes out long enough on being attacked//
 	public IEnumerator wait ()
 	{
-		// Each hit starts its own timer, so an earlier timer can clear "Anim" during a later hit.
+		// Each hit starts its own timer; only the last one running clears "Anim".
+		hitsHeld++;
 		yield return new WaitForSeconds (damageTime);
-		animator.SetBool ("Anim", false);
+		if (--hitsHeld == 0)
+			animator.SetBool ("Anim", false);
 	}
 
 	//Knockback effect for player 1//

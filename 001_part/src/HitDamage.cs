@@ -210,11 +210,12 @@ public class HitDamage : MonoBehaviour
 
     public virtual System.Collections.IEnumerator indicator()
     {
-        // The position is taken before the delay, so the number appears where the enemy was when
-        // struck, moved distance units along z.
+        // The position and the number are taken before the delay, so the number is this hit's and
+        // appears where the enemy was when struck, moved distance units along z.
         Vector3 v3 = transform.position;
         v3.z = v3.z + distance;
+        GameObject number = hitDamage;
         yield return new WaitForSeconds(0.1f);
-        GameObject hitdamageind = (GameObject) UnityEngine.Object.Instantiate(hitDamage, v3, transform.rotation);
+        GameObject hitdamageind = (GameObject) UnityEngine.Object.Instantiate(number, v3, transform.rotation);
     }
 }

@@ -270,16 +270,16 @@ public class MechBoss : MonoBehaviour {
 		int layerMask = 256;
 		layerMask = ~layerMask;
 
-		if (Physics.Raycast (rayPositionUp, DirectionRay1, out Hit1, range))
+		if (Physics.Raycast (rayPositionUp, DirectionRay1, out Hit1, range, layerMask))
 			StartCoroutine (hitDetect());
 
-		if (Physics.Raycast (rayPositionDown, DirectionRay1, out Hit1, range))
+		if (Physics.Raycast (rayPositionDown, DirectionRay1, out Hit1, range, layerMask))
 			StartCoroutine (hitDetect());
 
-		if (Physics.Raycast (rayPositionDown2, DirectionRay1, out Hit1, range))
+		if (Physics.Raycast (rayPositionDown2, DirectionRay1, out Hit1, range, layerMask))
 			StartCoroutine (hitDetect());
 
-		if (Physics.Raycast (rayPositionDown3, DirectionRay1, out Hit1, range))
+		if (Physics.Raycast (rayPositionDown3, DirectionRay1, out Hit1, range, layerMask))
 			StartCoroutine (hitDetect());
 
 	}
@@ -311,19 +311,19 @@ public class MechBoss : MonoBehaviour {
 
 
 		if (Hit1.collider.gameObject.tag == "Player2") {
-			if (shieldOn == false && frontAttack == true && playerhit == false) {
+			if (shieldOn2 == false && frontAttack == true && playerhit == false) {
 				Hit1.collider.gameObject.SendMessage ("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage ("farleft", null, SendMessageOptions.DontRequireReceiver);
 			}
-			if (frontAttack == true && facingRight == false && shieldOn == true && playerhit == false) {
+			if (frontAttack == true && facingRight2 == false && shieldOn2 == true && playerhit == false) {
 				Hit1.collider.gameObject.SendMessage ("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage ("farleft", null, SendMessageOptions.DontRequireReceiver);
 			}
-			if (frontAttack == false && facingRight == true && shieldOn == true && playerhit == false) {
+			if (frontAttack == false && facingRight2 == true && shieldOn2 == true && playerhit == false) {
 				Hit1.collider.gameObject.SendMessage ("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage ("farleft", null, SendMessageOptions.DontRequireReceiver);
 			}
-			if (frontAttack == true && shieldOn == true && facingRight == true && playerhit == false) { 
+			if (frontAttack == true && shieldOn2 == true && facingRight2 == true && playerhit == false) { 
 				Hit1.collider.gameObject.SendMessage ("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage ("farleft", null, SendMessageOptions.DontRequireReceiver);
 			}

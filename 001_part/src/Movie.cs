@@ -10,7 +10,7 @@ public class Movie : MonoBehaviour
 		// The video goes on this object's own Renderer material, so the surface needs a Renderer.
 		GetComponent<Renderer>().material.mainTexture = movTex;
 		movTex.Play();
-		movTex.loop = true;
+		movTex.loop = loop;
 	}
 	
 	// Update is called once per frame

@@ -21,6 +21,7 @@ public class PlayerHeath : MonoBehaviour
     private GameObject Hero2;
     private int player;
     private GameObject SFX;
+    private bool restarting;
 
     public PlayerHeath()
     {
@@ -80,7 +81,7 @@ public class PlayerHeath : MonoBehaviour
             // With two players the run restarts only when both are down.
             if (this.players == 2 && !(partnerHealth.health > 0))
             {
-                // Runs every frame while dead, so restart coroutines pile up.
+                // Started every frame while dead; only the first restart goes on.
                 this.StartCoroutine(this.restart());
             }
 
@@ -142,6 +143,12 @@ public class PlayerHeath : MonoBehaviour
 
     public virtual System.Collections.IEnumerator restart()
     {
+        if (this.restarting)
+        {
+            yield break;
+        }
+
+        this.restarting = true;
         // Progress is saved before the scene change reads skill points back.
         this.gameObject.SendMessage("saveExp", null, SendMessageOptions.DontRequireReceiver);
         yield return new WaitForSeconds(1.5f);

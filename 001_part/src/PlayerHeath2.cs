@@ -38,6 +38,8 @@ public class PlayerHeath2 : MonoBehaviour {
 		
 		private GameObject SFX;
 		
+		private bool restarting;
+		
 		public virtual IEnumerator Start() {
 				SFX = GameObject.FindGameObjectWithTag("SFX");
 				Hero = GameObject.FindGameObjectWithTag("Player");
@@ -72,8 +74,8 @@ public class PlayerHeath2 : MonoBehaviour {
 						characterController.enabled = false;
 						animator.SetBool("Attacking", true);
 						animator.SetBool("Dead", true);
-						// restart is started again each frame while dead, so it may run several
-						// times.
+						// restart is started again each frame while dead; only the first one goes
+						// on.
 						if (players == 2 && !(playerHeath.health > 0)) StartCoroutine(restart());
 						if (players == 1) StartCoroutine(restart());
 				}
@@ -104,6 +106,8 @@ public class PlayerHeath2 : MonoBehaviour {
 		}
 		
 		public virtual IEnumerator restart() {
+				if (restarting) yield break;
+				restarting = true;
 				gameObject.SendMessage("saveExp", null, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(1.5f);
 				youDied.SetActive(true);

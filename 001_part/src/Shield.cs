@@ -61,11 +61,14 @@ public class Shield : MonoBehaviour
 
     public virtual void destroyShield()
     {
-        // Removes every Shield-tagged object in the scene, not just this hero's.
+        // Removes this hero's own shields, the Shield-tagged objects parented to it.
         GameObject[] shields = GameObject.FindGameObjectsWithTag("Shield");
         for (int i = 0; i < shields.Length; ++i)
         {
-            UnityEngine.Object.Destroy(shields[i]);
+            if (shields[i].transform.parent == this.transform)
+            {
+                UnityEngine.Object.Destroy(shields[i]);
+            }
         }
     }
 

@@ -62,10 +62,9 @@ public class Shield2 : MonoBehaviour {
 		}
 		
 		public virtual void destroyShield() {
-				// Removes every object tagged "Shield" in the scene, including those of the other
-				// player.
+				// Removes this hero's own shields, the "Shield" objects parented to it.
 				GameObject[] array = GameObject.FindGameObjectsWithTag("Shield");
-				for (int num = 0; num < Extensions.get_length(array); num++) UnityEngine.Object.Destroy(array[num]);
+				for (int num = 0; num < Extensions.get_length(array); num++) if (array[num].transform.parent == transform) UnityEngine.Object.Destroy(array[num]);
 				return;
 		}
 		

@@ -23,9 +23,8 @@ public class Title : MonoBehaviour
             PlayerPrefs.SetFloat("firstPlayer", 1);
             StartCoroutine(Load());
         }
-        // If both groups are pressed in the same frame, firstPlayer ends as 2 and Load starts
-        // twice.
-        if (Input.GetButtonDown("Enter") || Input.GetKeyDown("joystick 2 button 0") || Input.GetKeyDown("joystick 2 button 1") || Input.GetKeyDown("joystick 2 button 2") || Input.GetKeyDown("joystick 2 button 3")
+        // If both groups are pressed in the same frame, the first group wins.
+        else if (Input.GetButtonDown("Enter") || Input.GetKeyDown("joystick 2 button 0") || Input.GetKeyDown("joystick 2 button 1") || Input.GetKeyDown("joystick 2 button 2") || Input.GetKeyDown("joystick 2 button 3")
             || Input.GetKeyDown("joystick 2 button 16")
             || Input.GetKeyDown("joystick 2 button 17")
             || Input.GetKeyDown("joystick 2 button 18")
@@ -37,6 +36,8 @@ public class Title : MonoBehaviour
     
     }
     public virtual IEnumerator Load(){
+        // Update stops, so a later press neither restarts Load nor changes firstPlayer.
+        enabled = false;
         SFX.SendMessage("Enter", null, SendMessageOptions.DontRequireReceiver);
         // The half-second delay lets the Enter sound start before the scene changes.
         yield return new WaitForSeconds (0.5f);

@@ -8,7 +8,7 @@ public class array : MonoBehaviour {
 
 	public UnityScript.Lang.Array arr = new UnityScript.Lang.Array();
 	public Transform closest;
-	public int minDistance = 100;
+	public float minDistance = 100;
 	
 	public virtual void Start()
 	{
@@ -24,15 +24,15 @@ public class array : MonoBehaviour {
 	
 	public virtual void Update()
 	{
+		// minDistance starts afresh each frame, so closest is the nearer hero now.
+		minDistance = Mathf.Infinity;
 		foreach(object x in arr) {
 			GameObject hero = (GameObject)x;
 			float distance = Vector3.Distance(transform.position, hero.transform.position);
 			
-			// minDistance only ever shrinks and is truncated to int, so closest sticks unless a
-			// hero gets nearer than before.
 			if(distance < minDistance) {
 				closest = hero.transform;
-				minDistance = (int)distance;
+				minDistance = distance;
 			}
 		}
 	}

@@ -29,6 +29,7 @@ public class Attack2 : MonoBehaviour {
 	private GameObject SFX;
 	private Vector3 DirectionRay1;
 	private bool madeNoise = true;
+	private int powerups;
 	public float keyPressTimer = 1;
 	public float lastPress;
 	public int combo;
@@ -367,13 +368,16 @@ public class Attack2 : MonoBehaviour {
 
 	public IEnumerator attackPowerup() {
 
-		// Multiplies the current values, so a second power-up before the first ends compounds;
-		// re-running Start after the timer rebuilds them from saved stats.
-		LightHit = (int) (LightHit * strengthPowerup);
-		StrongHit = (int) (StrongHit * strengthPowerup);
+		// Only the first of overlapping power-ups multiplies, and only the last timer re-runs
+		// Start, which rebuilds the values from saved stats.
+		if (powerups++ == 0) {
+			LightHit = (int) (LightHit * strengthPowerup);
+			StrongHit = (int) (StrongHit * strengthPowerup);
+		}
 		yield return new WaitForSeconds(powerupTimer);
 
-		StartCoroutine (Start());
+		if (--powerups == 0)
+			StartCoroutine (Start());
 
 	}
 

@@ -230,6 +230,8 @@ public class BossTests
 		flame.transform.parent = missile.transform;
 		flame.SetActive(false);
 		mech.missle = missile.transform;
+		// A box on layer 8, which the sweeps leave out, stands in the upper ray's way at the second point.
+		new GameObject("Layer 8", typeof(BoxCollider)) { layer = 8 }.transform.position = new Vector3(3.4f, 0, 0.6f);
 		Host.Run(2.9f);
 		Assert.Null(GameObject.Find("Missile(Clone)"));
 		Host.Run(0.9f);
@@ -321,5 +323,18 @@ public class BossTests
 		}
 		Assert.Equal(new[] { 0, 1 }, System.Linq.Enumerable.Order(reached));
 		Assert.Equal(2, final.hitsTillTeleport);
+
+		// Two heroes: the nearer is its target each frame, even after the other came closer once.
+		Play.Fresh();
+		Stage.World();
+		var (first, second) = Stage.Heroes(2, 1);
+		final = Stage.Enemy(10, 0, typeof(FinalBoss), typeof(Health)).GetComponent<FinalBoss>();
+		first.transform.position = new Vector3(7, 0, 0);
+		Host.Frame();
+		Assert.Same(first.transform, final.target);
+		first.transform.position = new Vector3(2, 0, 0);
+		second.transform.position = new Vector3(5, 0, 0);
+		Host.Frame();
+		Assert.Same(second.transform, final.target);
 	}
 }

@@ -38,9 +38,19 @@ public class EnemyTests
 		one = first;
 		two.transform.position = new Vector3(3, 0, 0);
 		ai = Stage.Enemy(6, 0, typeof(EnemyAI)).GetComponent<EnemyAI>();
+		var far = Stage.Enemy(250, 0, typeof(EnemyAI)).GetComponent<EnemyAI>();
 		Host.Run(0.2f);
 		Assert.Same(two.transform, ai.target);
+		Assert.Same(two.transform, far.target);
+		Assert.Empty(Host.errors);
 		Assert.Equal((1.5f, 3f), (ai.speed, ai.damage));
+		// The nearer one is chased each frame, even when it was once farther than the other.
+		two.transform.position = new Vector3(-10, 0, 0);
+		Host.Frame();
+		Assert.Same(one.transform, ai.target);
+		two.transform.position = new Vector3(3, 0, 0);
+		Host.Frame();
+		Assert.Same(two.transform, ai.target);
 		var health2 = two.GetComponent<PlayerHeath2>();
 		Until(() => health2.health < 12, 5);
 		Assert.Equal(9, health2.health);
@@ -262,10 +272,12 @@ public class EnemyTests
 		boss.aerialTimer = 0.5f;
 		boss.enemyTimer = 1;
 		boss.leftOnly = true;
+		boss.damage = 4;
 		Host.Run(0.55f);
 		var fallen = GameObject.Find("Cannon(Clone)");
 		Assert.Equal(new Vector3(5, 0.8f, 0), fallen.transform.position);
 		aerial = fallen.transform.GetChild(0).GetComponent<Aerial>();
+		Assert.Equal(4, aerial.aerialDamage);
 		Host.Run(0.3f);
 		Assert.True(aerial.transform.position.z < 2);
 		Until(() => aerial.hitBox.activeSelf, 1);

@@ -196,6 +196,18 @@ public class HeroTests
 		Assert.Equal(3, attack1.LightHit);
 		Assert.Equal(0.3f, attack2.shootreload);
 		Assert.Equal(Color.white, one.GetComponent<SpriteRenderer>().color);
+
+		// A second rum before the first runs out keeps the boost, once, until the second runs out.
+		for (int i = 0; i < 2; i++)
+		{
+			one.SendMessage("attackPowerup");
+			two.SendMessage("attackPowerup");
+			Host.Run(3);
+		}
+		Host.Run(0.3f);
+		Assert.Equal((3 * 30, 4 * 30), (attack1.LightHit, attack2.LightHit));
+		Host.Run(3);
+		Assert.Equal((3, 4), (attack1.LightHit, attack2.LightHit));
 	}
 
 	[Fact]
@@ -257,15 +269,19 @@ public class HeroTests
 		Host.Frame();
 		Assert.Equal("Shield left(Clone)", GameObject.FindGameObjectsWithTag("Shield")[1].name);
 
+		// A break takes only that hero's shield.
 		two.SendMessage("shieldBreak");
 		Host.Frame();
-		Assert.Empty(GameObject.FindGameObjectsWithTag("Shield"));
+		Assert.Same(one.transform, Assert.Single(GameObject.FindGameObjectsWithTag("Shield")).transform.parent);
 		Assert.True(shield2.shieldIndicator.activeSelf && shield2.broken && !shield2.shieldOn);
 		Host.Run(3.8f);
-		Assert.Empty(GameObject.FindGameObjectsWithTag("Shield"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("Shield"));
 		Host.Run(0.3f);
 		Assert.False(shield2.shieldIndicator.activeSelf);
-		Assert.Single(GameObject.FindGameObjectsWithTag("Shield"));
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Shield").Length);
+		one.SendMessage("shieldBreak");
+		Host.Frame();
+		Assert.Same(two.transform, Assert.Single(GameObject.FindGameObjectsWithTag("Shield")).transform.parent);
 	}
 
 	[Fact]
@@ -316,6 +332,7 @@ public class HeroTests
 		(one, _) = Stage.Solo();
 		PlayerPrefs.SetFloat("skillPoints1", 4);
 		health1 = one.GetComponent<PlayerHeath>();
+		var saves = one.AddComponent<Probe>();
 		Host.Run(0.2f);
 		one.SendMessage("ApplyDamage", 10);
 		one.SendMessage("healthPowerup");
@@ -324,6 +341,7 @@ public class HeroTests
 		Host.Run(5.1f);
 		Assert.Equal(4, PlayerPrefs.GetFloat("skillPoints1"));
 		Assert.Equal("Upgrade", Play.Scene);
+		Assert.Equal(1, saves.saves);
 	}
 
 	[Fact]

@@ -123,6 +123,7 @@ public class SoundDisplayTests
 		var movie = new MovieTexture { audioClip = new AudioClip("Intro sound") };
 		var screen = Play.Make("Screen", typeof(Renderer), typeof(Movie)).GetComponent<Movie>();
 		screen.movTex = movie;
+		screen.loop = true;
 		var speed = Play.Make("Speed", typeof(AudioSource), typeof(MovieSpeed)).GetComponent<MovieSpeed>();
 		speed.myMovieTex = movie;
 		speed.myAudioSource = speed.GetComponent<AudioSource>();
@@ -148,6 +149,9 @@ public class SoundDisplayTests
 		picker.Hero.transform.position = new Vector3(2, 0, 0);
 		Host.Frame();
 		Assert.Same(picker.Hero.transform, picker.closest);
+		picker.Hero.transform.position = new Vector3(10, 0, 0);
+		Host.Frame();
+		Assert.Same(picker.Hero2.transform, picker.closest);
 
 		var swing = Play.Make("Swing", typeof(Animator), typeof(PlayAttack));
 		Host.Frame();

@@ -146,3 +146,11 @@ static class Stage
 		return enemy;
 	}
 }
+
+/// <summary>Counts what reaches its object: saveExp messages and enables.</summary>
+class Probe : MonoBehaviour
+{
+	public int saves, enables;
+	void saveExp() { saves++; }
+	void OnEnable() { enables++; }
+}

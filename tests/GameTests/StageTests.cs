@@ -75,7 +75,7 @@ public class StageTests
 		Assert.InRange(X(cam), cam.bossX, cam.bossX + 0.05f);
 		Assert.False(heroWall.GetComponent<Collider>().enabled);
 
-		// Two players with the first one down: the camera keeps the second one's pace.
+		// Two players: the camera keeps one hero's pace; with the first one down, the second one's.
 		Play.Fresh();
 		Stage.World();
 		var (first, two) = Stage.Heroes(2, 1);
@@ -83,6 +83,7 @@ public class StageTests
 		two.transform.position = new Vector3(2, 0, 3);
 		cam = Camera.main.GetComponent<Camera1>();
 		Host.Run(0.2f);
+		Assert.InRange(X(cam), 0.5f, 0.6f);
 		one.SendMessage("ApplyDamage", 20);
 		Host.Run(0.5f);
 		Assert.False(cam.player1alive);
@@ -157,11 +158,18 @@ public class StageTests
 		Host.Frame();
 		Assert.True(wall.bossEnabled && wall.boss.activeSelf && !wall.bossbar.activeSelf);
 		Assert.True(Camera.main.GetComponent<Camera1>().bossEnabled);
+		var track = music.bossMusic.AddComponent<Probe>();
 		Host.Frame();
 		Assert.True(music.bossMusic.activeSelf && !music.levelMusic.activeSelf);
 		Host.Run(2.1f);
 		Assert.True(wall.bossbar.activeSelf);
+		// A non-looping boss track gives way to the second one after 58 s.
+		music.nonlooping = true;
+		Host.Run(58.1f);
+		Assert.True(music.bossMusic2.activeSelf && !music.bossMusic.activeSelf);
+		Assert.Equal(1, track.enables);
 
+		var saves = GameObject.FindWithTag("Player").AddComponent<Probe>();
 		Slay(wall.boss);
 		Host.Frame();
 		Assert.False(wall.bossbar.activeSelf);
@@ -170,6 +178,7 @@ public class StageTests
 		Assert.True(end.levelClear.activeSelf);
 		Host.Run(3);
 		Assert.Equal("Upgrade", Play.Scene);
+		Assert.Equal(1, saves.saves);
 
 		// With no points to spend: the credits after the last level, else the level select.
 		foreach (var (lastLevel, seconds, scene) in new[] { (true, 1.1f, "Credits"), (false, 5.2f, "LevelSelect") })
@@ -181,6 +190,21 @@ public class StageTests
 			Slay(wall.boss);
 			Host.Run(seconds);
 			Assert.Equal(scene, Play.Scene);
+		}
+
+		// A one-player game, with either hero, goes on at the wall once that hero is down.
+		foreach (float firstPlayer in new[] { 1f, 2f })
+		{
+			Play.Fresh();
+			Stage.World();
+			var (one, two) = Stage.Heroes(1, firstPlayer);
+			(firstPlayer == 1 ? two : one).SetActive(false);
+			var lone = At(10, 0, "End wall", typeof(EndWall)).GetComponent<EndWall>();
+			lone.targetScript = Camera.main.GetComponent<Camera1>();
+			Host.Run(0.2f);
+			(firstPlayer == 1 ? one : two).SendMessage("ApplyDamage", 20);
+			Host.Run(0.2f);
+			Assert.Empty(Host.errors);
 		}
 	}
 
