@@ -356,17 +356,22 @@ public class PlayerSelect : MonoBehaviour {
 		
 		
 		
+		// Unconfirming also stops the loads already started, so it cancels them during their wait.
 		if (player1finished && control1 == 1 && Input.GetButtonDown("Shoot")){
 			player1finished = false;
+			StopCoroutine ("loadscene");
 		}
 		if (player1finished && control2 == 1 && Input.GetButtonDown("Back")){
 			player1finished = false;
+			StopCoroutine ("loadscene");
 		}
 		if (player2finished && control1 == 2 && Input.GetButtonDown("Shoot")){
 			player2finished = false;
+			StopCoroutine ("loadscene");
 		}
 		if (player2finished && control2 == 2 && Input.GetButtonDown("Back")){
 			player2finished = false;
+			StopCoroutine ("loadscene");
 		}
 		
 		// The scene loads when every open slot has confirmed: a lone slot one, a lone slot two, or

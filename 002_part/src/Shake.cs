@@ -33,13 +33,14 @@ public class Shake : MonoBehaviour
         if (shake > 0)
         {
             // Each frame gives a fresh random offset of up to shakeAmount units. Once shake hits
-            // zero the last offset stays in place.
+            // zero the camera is back at its rest position.
             camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;		  
 		    shake -= (Time.deltaTime * decreaseFactor);
         }
         else
         {
             shake = 0f;
+            camTransform.localPosition = originalPos;
         }
 	}
 }

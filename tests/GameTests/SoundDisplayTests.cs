@@ -106,6 +106,7 @@ public class SoundDisplayTests
 		Assert.InRange(shake.shake, 0.09f, 0.11f);
 		Host.Run(0.2f);
 		Assert.Equal(0, shake.shake);
+		Assert.Equal(new Vector3(3, 1, 0), shake.transform.localPosition);
 
 		var faded = Play.Make("Fade", typeof(SpriteRenderer), typeof(fade)).GetComponent<fade>();
 		faded.maximum = 0;
