@@ -22,7 +22,6 @@ public class Aerial : MonoBehaviour {
 	private float startTime;
 	private SpriteRenderer spriteRenderer;
 	private GameObject player;
-	private float damage;
 	// Use this for initialization
 	void Start() {
 		player = GameObject.FindGameObjectWithTag ("Player");
