@@ -68,16 +68,17 @@ public class EndLevel : MonoBehaviour
     public IEnumerator endgame()
     {
         bossBar.SetActive(false);
-        if (players == 2 || firstPlayer == 1)
-            Hero.SendMessage("saveExp", SendMessageOptions.DontRequireReceiver);
-        if (players == 2 || firstPlayer == 2)
-            Hero2.SendMessage("saveExp", SendMessageOptions.DontRequireReceiver);
         // Only ever raises levelsUnlocked, so replaying an earlier level keeps later unlocks.
         if (levelsUnlocked < nextLevel)
             PlayerPrefs.SetFloat("levelsUnlocked", nextLevel);
 
         yield return new WaitForSeconds(deathTime);
 
+        // Saved after the death wait, once the boss's experience has reached the heroes.
+        if (players == 2 || firstPlayer == 1)
+            Hero.SendMessage("saveExp", SendMessageOptions.DontRequireReceiver);
+        if (players == 2 || firstPlayer == 2)
+            Hero2.SendMessage("saveExp", SendMessageOptions.DontRequireReceiver);
         levelClear.SetActive(true);
         // The waits set the order of exits: Credits on the last level, Upgrade 3 seconds later if
         // player one has points, then Upgrade2 a second after that.

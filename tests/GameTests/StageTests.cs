@@ -180,6 +180,23 @@ public class StageTests
 		Assert.Equal("Upgrade", Play.Scene);
 		Assert.Equal(1, saves.saves);
 
+		// The boss's reward is in the save: hero one (slot 3) reaches level 5 through it, so its
+		// points open the upgrades.
+		(wall, _, end) = Arena(0, false);
+		foreach (var (key, value) in new[] { ("player1", 3f), ("player2", 1f), ("level3", 4f), ("experience3", 80f), ("level1", 2f), ("experience1", 10f) })
+			PlayerPrefs.SetFloat(key, value);
+		wall.boss.GetComponent<GolemHealth>().expAmount = 100;
+		Host.Run(0.2f);
+		wall.boss.SetActive(true);
+		Host.Frame();
+		Slay(wall.boss);
+		Host.Run(1.1f);
+		Assert.True(end.levelClear.activeSelf);
+		Assert.Equal((5f, 4f, 0f, 60f), (PlayerPrefs.GetFloat("level3"), PlayerPrefs.GetFloat("skillPoints3"),
+			PlayerPrefs.GetFloat("experience3"), PlayerPrefs.GetFloat("experience1")));
+		Host.Run(3);
+		Assert.Equal("Upgrade", Play.Scene);
+
 		// With no points to spend: the credits after the last level, else the level select.
 		foreach (var (lastLevel, seconds, scene) in new[] { (true, 1.1f, "Credits"), (false, 5.2f, "LevelSelect") })
 		{
