@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 /// <summary>
 /// Attack and raycast both play clips through this source, so one must be on the same object.

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 public class BossSpawner : MonoBehaviour
 {

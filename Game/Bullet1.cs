@@ -48,8 +48,4 @@ public class Bullet1 : MonoBehaviour
         yield return new WaitForSeconds(this.bulletTimer);
         UnityEngine.Object.Destroy(this.gameObject);
     }
-
-    public virtual void Main()
-    {
-    }
 }

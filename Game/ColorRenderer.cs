@@ -97,8 +97,4 @@ public class ColorRenderer : MonoBehaviour
         this.pistol = false;
         this.spriteRenderer.color = this.White;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -165,8 +165,4 @@ public class Dodge : MonoBehaviour
         this.controller.Move(this.left * this.distance);
         yield return new WaitForSeconds(this.timer);
     }
-
-    public virtual void Main()
-    {
-    }
 }

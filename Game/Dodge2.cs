@@ -1,10 +1,5 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using System.Collections.Generic;
 using System.Collections;
-using UnityScript.Lang;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Dodge roll and knockback for player two, driven by the "Roll2" button and "Horizontal2" axis;
 /// moves go through the CharacterController so walls stop the roll.
@@ -35,7 +30,6 @@ public class Dodge2 : MonoBehaviour {
 				left = transform.TransformDirection(Vector3.left);
 				right = transform.TransformDirection(Vector3.right);
 				controller = (CharacterController)GetComponent(typeof(CharacterController));
-				return;
 		}
 		
 		public virtual void Update() {
@@ -47,7 +41,6 @@ public class Dodge2 : MonoBehaviour {
 						StartCoroutine(leftDodge());
 				if (Input.GetButton("Roll2") == flag && !(Input.GetAxis("Horizontal2") <= 0.01f) && !animator.GetBool("Attacking") && canRoll == flag)
 						StartCoroutine(rightDodge());
-				return;
 		}
 		
 		public virtual IEnumerator leftDodge() {
@@ -107,12 +100,10 @@ public class Dodge2 : MonoBehaviour {
 		
 		public virtual void knockleft() {
 				controller.Move(left * knockDistance);
-				return;
 		}
 		
 		public virtual void knockright() {
 				controller.Move(right * knockDistance);
-				return;
 		}
 		
 		public virtual IEnumerator shortleft() {
@@ -130,9 +121,6 @@ public class Dodge2 : MonoBehaviour {
 						controller.Move(left * distance);
 						yield return new WaitForSeconds(timer);
 				}
-		}
-		
-		public virtual void Main() {
 		}
 		
 		public Dodge2() {

@@ -12,10 +12,6 @@ public class ExpBar : MonoBehaviour
     public Scrollbar ro;
     public Experience targetScript;
 
-    public ExpBar()
-    {
-    }
-
     public virtual void Update()
     {
         this.experience = this.targetScript.experience;
@@ -31,9 +27,5 @@ public class ExpBar : MonoBehaviour
         {
             this.ro.size = this.experience / this.neededExp;
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,10 +1,5 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using UnityEngine.SocialPlatforms.GameCenter;
-using UnityScript.Lang;
 using UnityEngine.UI;
-using System.Runtime.CompilerServices;
 [System.Serializable]
 public class ExpBar2 : MonoBehaviour {
 		public float experience;
@@ -25,12 +20,5 @@ public class ExpBar2 : MonoBehaviour {
 				// neededExp of zero would divide by zero here; it must be set above zero.
 				if (!(experience >= neededExp)) ExpBar.size = experience / neededExp - 0.1f;
 				if (!(experience < neededExp)) ExpBar.size = experience / neededExp;
-				return;
-		}
-		
-		public virtual void Main() {
-		}
-		
-		public ExpBar2() {
 		}
 }

@@ -17,10 +17,6 @@ public class Experience : MonoBehaviour
     private GameObject SFX;
     private int player;
 
-    public Experience()
-    {
-    }
-
     public virtual void Start()
     {
         this.SFX = GameObject.FindGameObjectWithTag("SFX");
@@ -109,9 +105,5 @@ public class Experience : MonoBehaviour
         this.Aura.SetActive(true);
         yield return new WaitForSeconds(2.5f);
         this.Aura.SetActive(false);
-    }
-
-    public virtual void Main()
-    {
     }
 }

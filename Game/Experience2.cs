@@ -1,12 +1,5 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using System.Collections.Generic;
 using System.Collections;
-using UnityEngine.SocialPlatforms.GameCenter;
-using UnityScript.Lang;
-using UnityEngine.SceneManagement;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Tracks player two's experience, level and skill points, stored under keys suffixed with the
 /// chosen hero number 1 to 3.
@@ -49,7 +42,6 @@ public class Experience2 : MonoBehaviour {
 						if (player == 3) experience = PlayerPrefs.GetFloat("experience3");
 						if (player == 3) level = PlayerPrefs.GetFloat("level3");
 				}
-				return;
 		}
 		
 		public virtual void Update() {
@@ -64,7 +56,6 @@ public class Experience2 : MonoBehaviour {
 						gameObject.SendMessage("Start", null, SendMessageOptions.DontRequireReceiver);
 						StartCoroutine(auraControl());
 				}
-				return;
 		}
 		
 		public virtual void gainExp(float expAmount) {
@@ -72,7 +63,6 @@ public class Experience2 : MonoBehaviour {
 				// divide by zero.
 				float num = expAmount / level;
 				experience += num;
-				return;
 		}
 		
 		/// <summary>
@@ -88,7 +78,6 @@ public class Experience2 : MonoBehaviour {
 				if (player == 3) PlayerPrefs.SetFloat("experience3", experience);
 				if (player == 3) PlayerPrefs.SetFloat("level3", level);
 				if (player == 3) PlayerPrefs.SetFloat("skillPoints3", skillPoints);
-				return;
 		}
 		
 		public virtual IEnumerator auraControl() {
@@ -96,11 +85,5 @@ public class Experience2 : MonoBehaviour {
 				Aura.SetActive(true);
 				yield return new WaitForSeconds(2.5f);
 				Aura.SetActive(false);
-		}
-		
-		public virtual void Main() {
-		}
-		
-		public Experience2() {
 		}
 }

@@ -14,10 +14,6 @@ public class Flip : MonoBehaviour
     private Animator animator;
     private float player1;
 
-    public Flip()
-    {
-    }
-
     public virtual void Start()
     {
         this.player1 = PlayerPrefs.GetFloat("player1");
@@ -65,9 +61,5 @@ public class Flip : MonoBehaviour
     public virtual void resume()
     {
         this.paused = false;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,8 +1,4 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using UnityScript.Lang;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Sets player two's animator for the chosen hero and flips the sprite by stick direction.
 /// </summary>
@@ -29,7 +25,6 @@ public class Flip2 : MonoBehaviour {
 				if (player2 == 2) animator.runtimeAnimatorController = Hero2;
 				if (player2 == 3) animator.runtimeAnimatorController = Hero3;
 				facingRight = true;
-				return;
 		}
 		
 		public virtual void Update() {
@@ -42,22 +37,13 @@ public class Flip2 : MonoBehaviour {
 						transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 						facingRight = true;
 				}
-				return;
 		}
 		
 		public virtual void pause() {
 				paused = true;
-				return;
 		}
 		
 		public virtual void resume() {
 				paused = false;
-				return;
-		}
-		
-		public virtual void Main() {
-		}
-		
-		public Flip2() {
 		}
 }

@@ -16,10 +16,6 @@ public class Healthbar : MonoBehaviour
     public PlayerHeath targetScript;
     public Attack targetScript2;
 
-    public Healthbar()
-    {
-    }
-
     public virtual void Update()
     {
         this.health = this.targetScript.health;
@@ -52,9 +48,5 @@ public class Healthbar : MonoBehaviour
         {
             this.Reloadbar.size = this.reload / 100;
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,10 +1,5 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using UnityEngine.SocialPlatforms.GameCenter;
-using UnityScript.Lang;
 using UnityEngine.UI;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Copies health and reload values into UI bars each frame, drawn 0.1 short unless full.
 /// </summary>
@@ -37,12 +32,5 @@ public class Healthbar2 : MonoBehaviour {
 				// shootbar is treated as a 0 to 100 range.
 				if (!(reload >= 100)) Reloadbar.size = reload / 100 - 0.1f;
 				if (!(reload < 100)) Reloadbar.size = reload / 100;
-				return;
-		}
-		
-		public virtual void Main() {
-		}
-		
-		public Healthbar2() {
 		}
 }

@@ -23,10 +23,6 @@ public class PlayerHeath : MonoBehaviour
     private GameObject SFX;
     private bool restarting;
 
-    public PlayerHeath()
-    {
-    }
-
     public virtual System.Collections.IEnumerator Start()
     {
         this.SFX = GameObject.FindGameObjectWithTag("SFX");
@@ -188,9 +184,5 @@ public class PlayerHeath : MonoBehaviour
         {
             SceneManager.LoadScene("Upgrade");
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

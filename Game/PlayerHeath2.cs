@@ -1,12 +1,6 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using System.Collections.Generic;
 using System.Collections;
-using UnityEngine.SocialPlatforms.GameCenter;
-using UnityScript.Lang;
 using UnityEngine.SceneManagement;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Player two's health; maximum is derived from level and the hero's stored defense.
 /// </summary>
@@ -82,14 +76,12 @@ public class PlayerHeath2 : MonoBehaviour {
 				if (!(health < maxhealth)) health = maxhealth;
 				// Low-health warning shows when health is above zero and at most a quarter of max.
 				if (!(health <= 0)) if (!(maxhealth / 4 < health)) lowHealth.SetActive(true); else lowHealth.SetActive(false); else lowHealth.SetActive(false);
-				return;
 		}
 		
 		public virtual void healthPowerup() {
 				// One player regains half of max, clamped by Update; in two-player mode health is
 				// fully restored.
 				if (players == 1) health = health += maxhealth / 2; else health = maxhealth;
-				return;
 		}
 		
 		public virtual IEnumerator ApplyDamage(float damage) {
@@ -119,11 +111,5 @@ public class PlayerHeath2 : MonoBehaviour {
 				// Unspent skill points send to the upgrade scene, otherwise to level select.
 				if (!(skillPoints <= 0)) SceneManager.LoadScene("Upgrade2");
 				if (skillPoints == 0) SceneManager.LoadScene("LevelSelect");
-		}
-		
-		public virtual void Main() {
-		}
-		
-		public PlayerHeath2() {
 		}
 }

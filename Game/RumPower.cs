@@ -1,8 +1,4 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using UnityScript.Lang;
-using System.Runtime.CompilerServices;
 [System.Serializable]
 public class RumPower : MonoBehaviour {
 		private GameObject SFX;
@@ -14,7 +10,6 @@ public class RumPower : MonoBehaviour {
 		public virtual void Start() {
 				RumTutorial = GameObject.FindGameObjectWithTag("RumTutorial");
 				SFX = GameObject.FindGameObjectWithTag("SFX");
-				return;
 		}
 		
 		/// <summary>
@@ -35,9 +30,5 @@ public class RumPower : MonoBehaviour {
 						SFX.SendMessage("Rum", null, SendMessageOptions.DontRequireReceiver);
 						UnityEngine.Object.Destroy(gameObject);
 				}
-				return;
-		}
-		
-		public virtual void Main() {
 		}
 }

@@ -71,8 +71,4 @@ public class Shield : MonoBehaviour
             }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

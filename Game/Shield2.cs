@@ -1,10 +1,6 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using System.Collections.Generic;
 using System.Collections;
 using UnityScript.Lang;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Spawns a shield facing the hero's direction while "L22" or Space is held.
 /// </summary>
@@ -44,7 +40,6 @@ public class Shield2 : MonoBehaviour {
 						transform2.transform.parent = gameObject.transform;
 				}
 				if (!(num > 0)) shieldOn = false;
-				return;
 		}
 		
 		/// <summary>
@@ -65,10 +60,6 @@ public class Shield2 : MonoBehaviour {
 				// Removes this hero's own shields, the "Shield" objects parented to it.
 				GameObject[] array = GameObject.FindGameObjectsWithTag("Shield");
 				for (int num = 0; num < Extensions.get_length(array); num++) if (array[num].transform.parent == transform) UnityEngine.Object.Destroy(array[num]);
-				return;
-		}
-		
-		public virtual void Main() {
 		}
 		
 		public Shield2() {

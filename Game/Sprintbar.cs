@@ -11,17 +11,9 @@ public class Sprintbar : MonoBehaviour
     public Scrollbar se;
     public movement targetScript;
 
-    public Sprintbar()
-    {
-    }
-
     public virtual void Update()
     {
         this.sprint = this.targetScript.sprint;
         this.se.size = this.sprint / 100;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,10 +1,5 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using UnityEngine.SocialPlatforms.GameCenter;
-using UnityScript.Lang;
 using UnityEngine.UI;
-using System.Runtime.CompilerServices;
 [System.Serializable]
 public class Sprintbar2 : MonoBehaviour {
 		public float sprint;
@@ -19,12 +14,5 @@ public class Sprintbar2 : MonoBehaviour {
 		public virtual void Update() {
 				sprint = targetScript.sprint;
 				Sprintbar.size = sprint / 100;
-				return;
-		}
-		
-		public virtual void Main() {
-		}
-		
-		public Sprintbar2() {
 		}
 }

@@ -1,12 +1,5 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using System.Collections.Generic;
 using System.Collections;
-using UnityEngine.SocialPlatforms.GameCenter;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Short-lived bullet kept on the hero's depth plane; it is removed after bulletTimer seconds or on
 /// hitting anything not tagged "Enemy".
@@ -21,14 +14,12 @@ public class bullet2 : MonoBehaviour {
 				// Needs an object named "Hero2" at spawn; its z is read once and held.
 				heroposition = GameObject.Find("Hero2").transform.position;
 				StartCoroutine(Wait());
-				return;
 		}
 		
 		public virtual void Update() {
 				Vector3 position = transform.position;
 				position.z = heroposition.z;
 				transform.position = position;
-				return;
 		}
 		
 		public virtual void OnCollisionEnter(Collision Hit3) {
@@ -36,15 +27,11 @@ public class bullet2 : MonoBehaviour {
 						print("Bullet collided with " + Hit3.gameObject.name);
 						UnityEngine.Object.Destroy(gameObject);
 				}
-				return;
 		}
 		
 		public virtual IEnumerator Wait() {
 				yield return new WaitForSeconds(bulletTimer);
 				UnityEngine.Object.Destroy(gameObject);
-		}
-		
-		public virtual void Main() {
 		}
 		
 		public bullet2() {

@@ -1,8 +1,4 @@
-using Boo.Lang;
 using UnityEngine;
-using System;
-using UnityScript.Lang;
-using System.Runtime.CompilerServices;
 /// <summary>
 /// Player two movement; walk and run speeds derive from level and the hero's stored run skill.
 /// </summary>
@@ -70,7 +66,6 @@ public class movement2 : MonoBehaviour {
 				// run is the same plus 1.5.
 				walk = level * 0.1f + runalg + 2.3f;
 				run = level * 0.1f + runalg + 3.8f;
-				return;
 		}
 		
 		public virtual void Update() {
@@ -102,7 +97,6 @@ public class movement2 : MonoBehaviour {
 						moveDirection.y -= gravity * Time.deltaTime;
 						component.Move(moveDirection * Time.deltaTime);
 				}
-				return;
 		}
 		
 		/// <summary>
@@ -123,9 +117,5 @@ public class movement2 : MonoBehaviour {
 				if (!(sprint >= 1f)) speed = walk;
 				// Bar is hidden when stamina is full or nearly empty.
 				if (!(sprint >= 100f) && !animator.GetBool("Dead") && !(sprint <= 1f)) sprintBar.SetActive(true); else sprintBar.SetActive(false);
-				return;
-		}
-		
-		public virtual void Main() {
 		}
 }

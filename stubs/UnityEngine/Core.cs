@@ -122,12 +122,6 @@ namespace UnityEngine.SceneManagement
 	}
 }
 
-namespace UnityEngine.SocialPlatforms.GameCenter
-{
-	/// <summary>Only imported by the scripts; this keeps the namespace.</summary>
-	internal static class GameCenterPlatform { }
-}
-
 namespace UnityEngine
 {
 	/// <summary>AddComponent adds the required component first when the object lacks it.</summary>

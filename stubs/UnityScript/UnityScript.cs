@@ -49,15 +49,3 @@ namespace UnityScript.Lang
 		public static int get_length(System.Array array) { return array.Length; }
 	}
 }
-
-namespace Boo.Lang
-{
-	/// <summary>Only imported by the scripts; this keeps the namespace.</summary>
-	internal static class Placeholder { }
-}
-
-namespace Boo.Lang.Runtime
-{
-	/// <summary>Only imported by the scripts; this keeps the namespace.</summary>
-	internal static class Placeholder { }
-}
