@@ -31,7 +31,6 @@ public class Aerial : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool newFlag = true;
 		// Falls along local down until z reaches zPos. finalPos then latches, so the fall never
 		// resumes.
 		if (transform.position.z > zPos && finalPos == false)
@@ -42,7 +41,7 @@ public class Aerial : MonoBehaviour {
 		{
 			finalPos = true;
 		}
-		if (finalPos == newFlag)
+		if (finalPos == true)
 		{
 			transform.Translate(Vector3.up * Time.deltaTime * upSpeed);
 			// The fade is timed from Start, not from landing. With the defaults, alpha goes from 1

@@ -95,11 +95,10 @@ public class Attack : MonoBehaviour
 
     public virtual void  Update (){
         //attacking when on shield cuts off the shield 
-        bool @do = true;
         bool x = targetScript2.running;
         // Raising the shield blocks attacks. Attacks are allowed again only when the shield is
         // down and no attack animation is flagged.
-        if (targetScript3.shieldOn == @do)
+        if (targetScript3.shieldOn == true)
             canAttack = false;
         if (!targetScript3.shieldOn && !animator.GetBool("Attacking"))
             canAttack = true;
@@ -110,16 +109,16 @@ public class Attack : MonoBehaviour
             y = transform.TransformDirection(Vector3.left);
             z = transform.TransformDirection(Vector3.left);
         }
-        if (targetScript.facingRight == @do){
+        if (targetScript.facingRight == true){
             DirectionRay1 = transform.TransformDirection(Vector3.right);
             y = transform.TransformDirection(Vector3.right);
             z = transform.TransformDirection(Vector3.right);
         }
         // While running, x sends both Slash and Stab to the jump slash below instead.
-        if (Input.GetButtonDown ("Slash") == @do && canAttack && !animator.GetBool ("Attacking") && !x)
+        if (Input.GetButtonDown ("Slash") == true && canAttack && !animator.GetBool ("Attacking") && !x)
             QuickAttack ();
         // Either animation deals StrongHit. The longer strongWait lockout follows.
-        if (Input.GetButtonDown("Stab") == @do && canAttack == @do && !animator.GetBool("Attacking") && !x){
+        if (Input.GetButtonDown("Stab") == true && canAttack == true && !animator.GetBool("Attacking") && !x){
             animator.SetBool("Attacking", true);
             {
                 if (Random.value < 0.5f)
@@ -148,7 +147,7 @@ public class Attack : MonoBehaviour
             StartCoroutine(strongWait());
         }
         // && binds tighter than ||, so each button has its own full set of conditions.
-        if (Input.GetButtonDown("Slash") == @do && canAttack == @do && !animator.GetBool("Attacking") && x == @do || Input.GetButtonDown("Stab") == @do && canAttack == @do && !animator.GetBool("Attacking") && x == @do){
+        if (Input.GetButtonDown("Slash") == true && canAttack == true && !animator.GetBool("Attacking") && x == true || Input.GetButtonDown("Stab") == true && canAttack == true && !animator.GetBool("Attacking") && x == true){
             animator.SetBool("Attacking", true);
             {
                 animator.Play("JUMPSLASH");
@@ -177,7 +176,7 @@ public class Attack : MonoBehaviour
             
         }
         // Shooting needs a full bar: shootbar must be 100 or more.
-        if (Input.GetButtonDown ("Shoot") == @do && canAttack == @do && !animator.GetBool ("Attacking") && !(shootbar < 100))
+        if (Input.GetButtonDown ("Shoot") == true && canAttack == true && !animator.GetBool ("Attacking") && !(shootbar < 100))
         {
             animator.SetBool ("Attacking", true);
             {

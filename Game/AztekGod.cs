@@ -59,7 +59,6 @@ public class AztekGod : MonoBehaviour
     }
     void Update()
     {
-        bool newFlag = true;
         if (players == 2 || firstPlayer == 1)
         {
             // Shield state is copied every frame so hitDetect judges against current values.
@@ -98,7 +97,6 @@ public class AztekGod : MonoBehaviour
         // With speed 3 at 60 fps, step is 0.05 units per frame. MoveTowards stops exactly on the
         // target, which lets the equality checks below succeed.
         float step = speed * Time.deltaTime;
-        bool thisFlag = true;
 
         //waypoint scripting
 
@@ -151,11 +149,11 @@ public class AztekGod : MonoBehaviour
         }
 
         //if the player is within view, attack
-        if (playerView > 0 && animator.GetBool("Anim") == false && canAttack == newFlag)
+        if (playerView > 0 && animator.GetBool("Anim") == false && canAttack == true)
             StartCoroutine(Attack());
 
         //Reset to normal sprite
-        if (thisFlag == newFlag && animator.GetBool("Death") == false && animator.GetBool("Anim") == false)
+        if (animator.GetBool("Death") == false && animator.GetBool("Anim") == false)
             animator.Play("WALK");
         
     }
@@ -216,14 +214,12 @@ public class AztekGod : MonoBehaviour
     }
     public virtual IEnumerator hitDetect()
     {
-        bool thisFlag = true;
-
         // frontAttack true means the boss moves left and knocks left. An unshielded player always
         // takes damage. A shielded player facing away from the swing also takes damage. A shielded
         // player facing it is only knocked back and loses the shield.
         if (Hit1.collider.gameObject.tag == "Player")
         {
-            if (shieldOn == false && frontAttack == thisFlag && playerhit == false)
+            if (shieldOn == false && frontAttack == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
@@ -233,24 +229,24 @@ public class AztekGod : MonoBehaviour
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == thisFlag && facingRight == false && shieldOn == thisFlag && playerhit == false)
+            if (frontAttack == true && facingRight == false && shieldOn == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == false && facingRight == thisFlag && shieldOn == thisFlag && playerhit == false)
+            if (frontAttack == false && facingRight == true && shieldOn == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == thisFlag && shieldOn == thisFlag && facingRight == thisFlag && playerhit == false)
+            if (frontAttack == true && shieldOn == true && facingRight == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
                 // shieldBreak goes to the player1 object itself, not to the collider that was hit.
                 player1.SendMessage("shieldBreak", null, SendMessageOptions.DontRequireReceiver);
 				this.SFX.SendMessage("Block", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == false && shieldOn == thisFlag && facingRight == false && playerhit == false)
+            if (frontAttack == false && shieldOn == true && facingRight == false && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
                 player1.SendMessage("shieldBreak", null, SendMessageOptions.DontRequireReceiver);
@@ -260,7 +256,7 @@ public class AztekGod : MonoBehaviour
 
         if (Hit1.collider.gameObject.tag == "Player2")
         {
-            if (shieldOn2 == false && frontAttack == thisFlag && playerhit == false)
+            if (shieldOn2 == false && frontAttack == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
@@ -270,23 +266,23 @@ public class AztekGod : MonoBehaviour
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == thisFlag && facingRight2 == false && shieldOn2 == thisFlag && playerhit == false)
+            if (frontAttack == true && facingRight2 == false && shieldOn2 == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == false && facingRight2 == thisFlag && shieldOn2 == thisFlag && playerhit == false)
+            if (frontAttack == false && facingRight2 == true && shieldOn2 == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
                 Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == thisFlag && shieldOn2 == thisFlag && facingRight2 == thisFlag && playerhit == false)
+            if (frontAttack == true && shieldOn2 == true && facingRight2 == true && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
                 player2.SendMessage("shieldBreak", null, SendMessageOptions.DontRequireReceiver);
 				this.SFX.SendMessage("Block", null, SendMessageOptions.DontRequireReceiver);
             }
-            if (frontAttack == false && shieldOn2 == thisFlag && facingRight2 == false && playerhit == false)
+            if (frontAttack == false && shieldOn2 == true && facingRight2 == false && playerhit == false)
             {
                 Hit1.collider.gameObject.SendMessage("knockright", null, SendMessageOptions.DontRequireReceiver);
                 player2.SendMessage("shieldBreak", null, SendMessageOptions.DontRequireReceiver);
@@ -301,7 +297,7 @@ public class AztekGod : MonoBehaviour
 			this.SFX.SendMessage("Block", null, SendMessageOptions.DontRequireReceiver);
             if (Hit1.transform.parent.gameObject.tag == "Player")
             {
-                if (frontAttack == thisFlag && playerhit == false)
+                if (frontAttack == true && playerhit == false)
                 {
                     player1.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
                     player1.SendMessage("shieldBreak", null, SendMessageOptions.DontRequireReceiver);
@@ -315,7 +311,7 @@ public class AztekGod : MonoBehaviour
 
             if (Hit1.transform.parent.gameObject.tag == "Player2")
             {
-                if (frontAttack == thisFlag && playerhit == false)
+                if (frontAttack == true && playerhit == false)
                 {
                     player2.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
                     player2.SendMessage("shieldBreak", null, SendMessageOptions.DontRequireReceiver);
@@ -330,7 +326,7 @@ public class AztekGod : MonoBehaviour
 
         // playerhit suppresses further effects for 0.1 seconds, so when several rays hit in one
         // swing, only the first applies.
-        playerhit = thisFlag;
+        playerhit = true;
         yield return new WaitForSeconds(0.1f);
         playerhit = false;
 

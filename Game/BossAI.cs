@@ -42,7 +42,6 @@ public class BossAI : MonoBehaviour
 	/// </summary>
 	public virtual void Update ()
 	{
-		var @in = true;
 		if(this.transform.position.x > this.target.transform.position.x){
 			this.frontAttack = true;
 		}
@@ -73,7 +72,7 @@ public class BossAI : MonoBehaviour
 			this.transform.localScale = this.right;
 			this.DirectionRay1 = this.transform.TransformDirection(Vector3.right);
 		}
-		if(((this.frontAttack == @in) && !this.animator.GetBool("Death"))){
+		if(((this.frontAttack == true) && !this.animator.GetBool("Death"))){
 			this.transform.localScale = this.left;
 			this.DirectionRay1 = this.transform.TransformDirection(Vector3.left);
 		}
@@ -115,7 +114,6 @@ public class BossAI : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator raycast ()
 	{
-		var x = true;
 		yield return new WaitForSeconds(this.animWait);
 		var Hit1 = default(RaycastHit);
 		Debug.DrawRay(this.transform.position, (this.DirectionRay1 * this.quickRange), Color.blue);
@@ -124,7 +122,7 @@ public class BossAI : MonoBehaviour
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", this.damage, SendMessageOptions.DontRequireReceiver);
 				// A boss facing left, with the player on its left side, pushes the player left;
 				// otherwise it pushes them right.
-				if((this.frontAttack == x)){
+				if((this.frontAttack == true)){
 					Hit1.collider.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
 				}
 				if(!this.frontAttack){
@@ -135,7 +133,7 @@ public class BossAI : MonoBehaviour
 			// back.
 			if((Hit1.collider.gameObject.tag == "Shield")){
 				(GetComponent<AudioSource>() as AudioSource).PlayOneShot(Block);
-				if((this.frontAttack == x)){
+				if((this.frontAttack == true)){
 					this.target.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
 				}
 				if(!this.frontAttack){

@@ -46,20 +46,19 @@ public class ColorRenderer : MonoBehaviour
 
     public virtual void Update()
     {
-        bool on = true;
-        if (this.strength == on && !this.hit)
+        if (this.strength == true && !this.hit)
         {
             // PingPong swings 0..1..0, so at speed 1 a full colour cycle takes 2 seconds.
             this.spriteRenderer.color = Color.Lerp(this.A, this.B, Mathf.PingPong(Time.time * this.speed, 1));
         }
 
-        if (this.pistol == on && !this.hit)
+        if (this.pistol == true && !this.hit)
         {
             this.spriteRenderer.color = Color.Lerp(this.C, this.D, Mathf.PingPong(Time.time * this.speed, 1));
         }
 
         // Checked after the power-up branches so the hit colour wins in the same frame.
-        if (this.hit == on)
+        if (this.hit == true)
         {
             this.spriteRenderer.color = Color.Lerp(this.E, this.F, Mathf.PingPong(Time.time * this.speed, 1));
         }

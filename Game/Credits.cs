@@ -17,8 +17,7 @@ public class Credits : MonoBehaviour
 
     public virtual void Update()
     {
-        bool x = true;
-        if (canEnter == x)
+        if (canEnter == true)
             if (Input.GetButtonDown("Roll") || Input.GetButtonDown("Enter") || Input.GetButtonDown("Start")) SceneManager.LoadScene("Logo");
     }
 

@@ -33,17 +33,16 @@ public class Dodge : MonoBehaviour
 
     public virtual void Update()
     {
-        bool on = true;
         // Horizontal below -0.01 picks left, above 0.01 picks right; the dead zone between means
         // Roll alone does nothing.
-        if (Input.GetButton("Roll") == on && !(Input.GetAxis("Horizontal") >= -0.01f) && !this.animator.GetBool("Attacking") && this.canRoll == on)
+        if (Input.GetButton("Roll") == true && !(Input.GetAxis("Horizontal") >= -0.01f) && !this.animator.GetBool("Attacking") && this.canRoll == true)
         {
             // canRoll is cleared inside the coroutine, so the right check below still sees the old
             // value only if it runs in the same frame; the axis tests keep both from starting.
             this.StartCoroutine(this.leftDodge());
         }
 
-        if (Input.GetButton("Roll") == on && !(Input.GetAxis("Horizontal") <= 0.01f) && !this.animator.GetBool("Attacking") && this.canRoll == on)
+        if (Input.GetButton("Roll") == true && !(Input.GetAxis("Horizontal") <= 0.01f) && !this.animator.GetBool("Attacking") && this.canRoll == true)
         {
             this.StartCoroutine(this.rightDodge());
         }

@@ -33,13 +33,12 @@ public class Dodge2 : MonoBehaviour {
 		}
 		
 		public virtual void Update() {
-				bool flag = true;
 				// Stick must be pushed past -0.01 to roll left; the dead zone keeps a resting
 				// stick from triggering either roll. The "Attacking" check blocks a roll
 				// mid-attack or mid-roll.
-				if (Input.GetButton("Roll2") == flag && !(Input.GetAxis("Horizontal2") >= -0.01f) && !animator.GetBool("Attacking") && canRoll == flag)
+				if (Input.GetButton("Roll2") == true && !(Input.GetAxis("Horizontal2") >= -0.01f) && !animator.GetBool("Attacking") && canRoll == true)
 						StartCoroutine(leftDodge());
-				if (Input.GetButton("Roll2") == flag && !(Input.GetAxis("Horizontal2") <= 0.01f) && !animator.GetBool("Attacking") && canRoll == flag)
+				if (Input.GetButton("Roll2") == true && !(Input.GetAxis("Horizontal2") <= 0.01f) && !animator.GetBool("Attacking") && canRoll == true)
 						StartCoroutine(rightDodge());
 		}
 		

@@ -39,8 +39,6 @@ public class EndLevel : MonoBehaviour
 
     public void Update()
     {
-        bool on = true;
-        
         // player1 and player2 hold save slot numbers 1 to 3. Any other value leaves the skill
         // points as they were.
         if (player1 == 1)
@@ -57,7 +55,7 @@ public class EndLevel : MonoBehaviour
         if (player2 == 3)
             skillPoints2 = PlayerPrefs.GetFloat("skillPoints3");
         // The Death flag stays set, so endgame is started only once.
-        if (animator.GetBool("Death") == on && !ended)
+        if (animator.GetBool("Death") == true && !ended)
         {
             ended = true;
             StartCoroutine(endgame());

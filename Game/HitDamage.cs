@@ -77,7 +77,6 @@ public class HitDamage : MonoBehaviour
 
     public virtual void Update()
     {
-        bool z = true;
         // Player settings are re-read and attack values copied every frame, so a hit always shows
         // the attacker's current values.
         players = PlayerPrefs.GetFloat("players");
@@ -100,7 +99,7 @@ public class HitDamage : MonoBehaviour
 
         // PingPong runs 0 to 1 and back over 2/speed seconds. With speed 1 the colour goes A to B
         // to A every 2 seconds. Its phase follows Time.time, not when the hit began.
-        if (hit == z) spriteRenderer.color = Color.Lerp(A, B, Mathf.PingPong(Time.time * speed, 1));
+        if (hit == true) spriteRenderer.color = Color.Lerp(A, B, Mathf.PingPong(Time.time * speed, 1));
     }
 
     /// <summary>

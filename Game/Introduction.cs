@@ -13,7 +13,6 @@ public class Introduction : MonoBehaviour
 	
 	public void Update () 
     {
-        bool on = true;
         // Keeps x one unit left of the camera, or two when powerup is set. y and z are not
         // touched.
         if (powerup == false)
@@ -24,7 +23,7 @@ public class Introduction : MonoBehaviour
 
             transform.position = pos;
         }
-        if (powerup == on)
+        if (powerup == true)
         {
             float horizontalOffset = player.transform.position.x + -2;
             Vector3 pos = transform.position;

@@ -52,8 +52,7 @@ public class Loading: MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        bool x = true;
-        if(finished == x && cour == false)
+        if(finished == true && cour == false)
             StartCoroutine(Connected());
     }
     /// <summary>
@@ -62,7 +61,6 @@ public class Loading: MonoBehaviour
     /// </summary>
     public virtual IEnumerator LoadLevelWithProgress (string levelToLoad)
     {
-        bool x = true;
         AsyncOperation async = SceneManager.LoadSceneAsync(levelToLoad);
         async.allowSceneActivation = false;
         while (async.isDone == false)
@@ -71,7 +69,7 @@ public class Loading: MonoBehaviour
             // ready.
             if(!(async.progress < 0.9f))
                 finished = true;
-            if(loaded == x)
+            if(loaded == true)
                 async.allowSceneActivation = true;
             yield return null;
         }

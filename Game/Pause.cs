@@ -29,10 +29,9 @@ public class Pause: MonoBehaviour
     //Updates once per frame
     public virtual void Update()
     {
-        bool x = true;
         // Requiring timeScale 1 keeps the menu from opening during a tutorial freeze or while
         // already paused.
-        if((Input.GetButtonDown("Start") == x && paused == false && Time.timeScale == 1) || (Input.GetKeyDown(KeyCode.Return) == x && paused == false && Time.timeScale == 1) || (Input.GetKeyDown(KeyCode.Escape) == x && paused == false && Time.timeScale == 1))
+        if((Input.GetButtonDown("Start") == true && paused == false && Time.timeScale == 1) || (Input.GetKeyDown(KeyCode.Return) == true && paused == false && Time.timeScale == 1) || (Input.GetKeyDown(KeyCode.Escape) == true && paused == false && Time.timeScale == 1))
         {
             paused = true;
             pause();

@@ -33,10 +33,9 @@ public class PupTutor: MonoBehaviour
 	
 	public virtual void Update()
 	{
-        bool x = true;
         // Input only counts after the wait has finished. The object then destroys itself, so each
         // tutorial resumes play once.
-        if((Input.anyKey == x && waited == x) || (Input.GetButton("Roll2") == x && waited == x))
+        if((Input.anyKey == true && waited == true) || (Input.GetButton("Roll2") == true && waited == true))
         {
             if(players == 2 || firstPlayer == 1)
                 Hero.SendMessage("resume", null, SendMessageOptions.DontRequireReceiver);

@@ -42,33 +42,32 @@ public class Resume: MonoBehaviour
     //Updates once per frame
     public virtual void Update()
     {
-        bool x = true;
-        if(menuText.activeInHierarchy == x)
-            if(Input.GetButtonDown("Start") == x || Input.GetButtonDown("Back") == x || Input.GetButtonDown("Shoot") == x)
+        if(menuText.activeInHierarchy == true)
+            if(Input.GetButtonDown("Start") == true || Input.GetButtonDown("Back") == true || Input.GetButtonDown("Shoot") == true)
                 resume();
         // Checked before the controls option below, so the press that opens controls does not also
         // close them.
-        if(controlsup == x)
+        if(controlsup == true)
             if(Input.GetButtonDown("Enter") || Input.GetButtonDown("Roll") || Input.GetButtonDown("Back") || Input.GetButtonDown("Shoot"))
                 controlsup = false;
         if((disclaimer == false && controlsup == false) && erase == false)
         {
-            if((Input.GetButtonDown("Enter") && ind1.activeInHierarchy == x) || (Input.GetButtonDown("Roll") && ind1.activeInHierarchy == x))
+            if((Input.GetButtonDown("Enter") && ind1.activeInHierarchy == true) || (Input.GetButtonDown("Roll") && ind1.activeInHierarchy == true))
                 resume();
-            if((Input.GetButtonDown("Enter") && ind4.activeInHierarchy == x && controls.activeInHierarchy == false) || (Input.GetButtonDown("Roll") && ind4.activeInHierarchy == x && controls.activeInHierarchy == false))
+            if((Input.GetButtonDown("Enter") && ind4.activeInHierarchy == true && controls.activeInHierarchy == false) || (Input.GetButtonDown("Roll") && ind4.activeInHierarchy == true && controls.activeInHierarchy == false))
                 controlsup = true;
-            if((Input.GetButtonDown("Enter") && ind5.activeInHierarchy == x) || (Input.GetButtonDown("Roll") && ind5.activeInHierarchy == x))
+            if((Input.GetButtonDown("Enter") && ind5.activeInHierarchy == true) || (Input.GetButtonDown("Roll") && ind5.activeInHierarchy == true))
                 levelSelect();
         }
-        if(disclaimer == x)
+        if(disclaimer == true)
             quitting.SetActive(true);
         else
             quitting.SetActive(false);
-        if(controlsup == x)
+        if(controlsup == true)
             controls.SetActive(true);
         else
             controls.SetActive(false);	
-        if(erase == x)
+        if(erase == true)
             eraseDisclaim.SetActive(true);
         else
             eraseDisclaim.SetActive(false);
@@ -79,27 +78,27 @@ public class Resume: MonoBehaviour
             menuText.SetActive(false);
         // Going back is checked before confirming, and the erase option below sets the flag only
         // after this check. The press that opens the prompt cannot confirm it in the same frame.
-        if((erase == x && Input.GetButtonDown("Shoot")) || (erase == x && Input.GetButtonDown("Back")))
+        if((erase == true && Input.GetButtonDown("Shoot")) || (erase == true && Input.GetButtonDown("Back")))
         {
             Debug.Log("back button");
             erase = false;
         }
-        if((erase == x && Input.GetButtonDown("Roll")) || (erase == x && Input.GetButtonDown("Enter")))
+        if((erase == true && Input.GetButtonDown("Roll")) || (erase == true && Input.GetButtonDown("Enter")))
         	resetSave();
-        if((Input.GetButtonDown("Enter") && ind6.activeInHierarchy == x && erase == false) || (Input.GetButtonDown("Roll") && ind6.activeInHierarchy == x && erase == false))
+        if((Input.GetButtonDown("Enter") && ind6.activeInHierarchy == true && erase == false) || (Input.GetButtonDown("Roll") && ind6.activeInHierarchy == true && erase == false))
             erase = true;
-        if((disclaimer == x && Input.GetButtonDown("Shoot")) || (disclaimer == x && Input.GetButtonDown("Back")))
+        if((disclaimer == true && Input.GetButtonDown("Shoot")) || (disclaimer == true && Input.GetButtonDown("Back")))
         {
             Debug.Log("back button");
             disclaimer = false;
         }
-        if((disclaimer == x && Input.GetButtonDown("Roll")) || (disclaimer == x && Input.GetButtonDown("Enter")))
+        if((disclaimer == true && Input.GetButtonDown("Roll")) || (disclaimer == true && Input.GetButtonDown("Enter")))
         {
             Debug.Log("QUIT");
             Application.Quit();
         }
         // Set after the confirm check above, so the opening press does not quit at once.
-        if((Input.GetButtonDown("Enter") && ind7.activeInHierarchy == x && disclaimer == false) || (Input.GetButtonDown("Roll") && ind7.activeInHierarchy == x && disclaimer == false))
+        if((Input.GetButtonDown("Enter") && ind7.activeInHierarchy == true && disclaimer == false) || (Input.GetButtonDown("Roll") && ind7.activeInHierarchy == true && disclaimer == false))
             disclaimer = true;
     }
     

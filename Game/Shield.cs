@@ -23,11 +23,10 @@ public class Shield : MonoBehaviour
 
     public virtual void Update()
     {
-        bool on = true;
         this.facingRight = this.targetScript.facingRight;
         float trigger = Input.GetAxisRaw("L2");
         // shieldOn stops a new shield each frame while the trigger stays held.
-        if (!(trigger <= 0) && !this.shieldOn && this.facingRight == on && !this.broken)
+        if (!(trigger <= 0) && !this.shieldOn && this.facingRight == true && !this.broken)
         {
             this.shieldOn = true;
             Transform rightInstance = (Transform)UnityEngine.Object.Instantiate(this.rightShield, this.transform.position, this.transform.rotation);

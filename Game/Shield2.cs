@@ -23,13 +23,12 @@ public class Shield2 : MonoBehaviour {
 		public Flip2 targetScript;
 		
 		public virtual void Update() {
-				bool flag = true;
 				facingRight = targetScript.facingRight;
 				float num = Input.GetAxisRaw("L22");
 				if (Input.GetKey(KeyCode.Space)) num = 1;
 				// shieldOn makes only one shield spawn per press; it clears when the input is
 				// released.
-				if (!(num <= 0) && !shieldOn && facingRight == flag && !broken) {
+				if (!(num <= 0) && !shieldOn && facingRight == true && !broken) {
 						shieldOn = true;
 						Transform transform = (Transform)UnityEngine.Object.Instantiate(rightShield, this.transform.position, this.transform.rotation);
 						transform.transform.parent = gameObject.transform;

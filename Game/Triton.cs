@@ -87,10 +87,6 @@ public class Triton : MonoBehaviour {
 		   
 		float step = speed * Time.deltaTime;
 
-		// run is never cleared, so the walk animation plays whenever no attack or death animation
-		// is active.
-		bool run = true;
-
 		// Movement is held while "Anim" or "Death" is set, so the enemy stands still through a
 		// swing.
 		if (nextTarget == 1) {
@@ -140,7 +136,8 @@ public class Triton : MonoBehaviour {
 		if (playerView > 0 && !animator.GetBool("Anim") && canAttack == true) {
 			StartCoroutine(Attack());
 		}
-		if (run == true && !animator.GetBool("Death") && !animator.GetBool("Anim"))
+		// The walk animation plays whenever no attack or death animation is active.
+		if (!animator.GetBool("Death") && !animator.GetBool("Anim"))
 			animator.Play ("WALK");
 	}
 
@@ -206,13 +203,11 @@ public class Triton : MonoBehaviour {
 
 	/// <summary>
 	/// Decides damage, knockback and block from attack direction, the defender's shield and facing.
-	/// The hit local is just true for the comparisons.
 	/// </summary>
 	IEnumerator hitDetect() {
-		bool hit = true;
 		if(Hit1.collider.gameObject.tag == "Player") {
 			// An unshielded player takes damage and is knocked in the attack direction.
-			if(shieldOn == false && frontAttack == hit && !playerhit) {
+			if(shieldOn == false && frontAttack == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage("knockleft", SendMessageOptions.DontRequireReceiver);
 			}
@@ -222,29 +217,29 @@ public class Triton : MonoBehaviour {
 			}
 			// A raised shield only blocks when facing the blow; facing away, the player is hit as
 			// if unshielded.
-			if(frontAttack == hit && facingRight == false && shieldOn == hit && !playerhit) {
+			if(frontAttack == true && facingRight == false && shieldOn == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage("knockleft", SendMessageOptions.DontRequireReceiver);
 			}
-			if(frontAttack == false && facingRight == hit && shieldOn == hit && !playerhit) {
+			if(frontAttack == false && facingRight == true && shieldOn == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage("knockright", SendMessageOptions.DontRequireReceiver);
 			}
 			// A block knocks the player back, breaks the shield and plays the block sound, but
 			// deals no damage.
-			if(frontAttack == hit && shieldOn == hit && facingRight == hit && !playerhit) {
+			if(frontAttack == true && shieldOn == true && facingRight == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("knockleft", SendMessageOptions.DontRequireReceiver);
 				player1.SendMessage("shieldBreak", SendMessageOptions.DontRequireReceiver);
 				SFX.SendMessage("Block", SendMessageOptions.DontRequireReceiver);
 			}
-			if(frontAttack == false && shieldOn == hit && facingRight == false && !playerhit) {
+			if(frontAttack == false && shieldOn == true && facingRight == false && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("knockright", SendMessageOptions.DontRequireReceiver);
 				player1.SendMessage("shieldBreak", SendMessageOptions.DontRequireReceiver);
 				SFX.SendMessage("Block", SendMessageOptions.DontRequireReceiver);
 			} 
 		}
 		if(Hit1.collider.gameObject.tag == "Player2") {
-			if(shieldOn2 == false && frontAttack == hit && !playerhit) {
+			if(shieldOn2 == false && frontAttack == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage("knockleft", SendMessageOptions.DontRequireReceiver);
 			}
@@ -252,20 +247,20 @@ public class Triton : MonoBehaviour {
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage("knockright", SendMessageOptions.DontRequireReceiver);
 			}
-			if(frontAttack == hit && facingRight2 == false && shieldOn2 == hit && !playerhit) {
+			if(frontAttack == true && facingRight2 == false && shieldOn2 == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage("knockleft", SendMessageOptions.DontRequireReceiver);
 			}
-			if(frontAttack == false && facingRight2 == hit && shieldOn2 == hit && !playerhit) {
+			if(frontAttack == false && facingRight2 == true && shieldOn2 == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				Hit1.collider.gameObject.SendMessage("knockright", SendMessageOptions.DontRequireReceiver);
 			}
-			if(frontAttack == hit && shieldOn2 == hit && facingRight2 == hit && !playerhit) {
+			if(frontAttack == true && shieldOn2 == true && facingRight2 == true && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("knockleft", SendMessageOptions.DontRequireReceiver);
 				player2.SendMessage("shieldBreak", SendMessageOptions.DontRequireReceiver);
 				SFX.SendMessage("Block", SendMessageOptions.DontRequireReceiver);
 			}
-			if(frontAttack == false && shieldOn2 == hit && facingRight2 == false && !playerhit) {
+			if(frontAttack == false && shieldOn2 == true && facingRight2 == false && !playerhit) {
 				Hit1.collider.gameObject.SendMessage("knockright", SendMessageOptions.DontRequireReceiver);
 				player2.SendMessage("shieldBreak", SendMessageOptions.DontRequireReceiver);
 				SFX.SendMessage("Block", SendMessageOptions.DontRequireReceiver);
@@ -276,7 +271,7 @@ public class Triton : MonoBehaviour {
 		if (Hit1.collider.gameObject.tag == "Shield") {
 			SFX.SendMessage("Block", SendMessageOptions.DontRequireReceiver);
 			if(Hit1.transform.parent.gameObject.tag == "Player") {
-				if (frontAttack == hit && !playerhit) {
+				if (frontAttack == true && !playerhit) {
 					player1.gameObject.SendMessage ("knockleft", SendMessageOptions.DontRequireReceiver);
 					player1.SendMessage ("shieldBreak", SendMessageOptions.DontRequireReceiver);
 				} 
@@ -287,7 +282,7 @@ public class Triton : MonoBehaviour {
 			}
 
 			if(Hit1.transform.parent.gameObject.tag == "Player2") {
-				if (frontAttack == hit && !playerhit) {
+				if (frontAttack == true && !playerhit) {
 					player2.gameObject.SendMessage ("knockleft", SendMessageOptions.DontRequireReceiver);
 					player2.SendMessage ("shieldBreak", SendMessageOptions.DontRequireReceiver);
 				} 

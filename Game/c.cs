@@ -19,8 +19,6 @@ public class c : MonoBehaviour {
 
 	public virtual IEnumerator BarrelBreak (float amount)
 	{
-		bool thisFlag = true;
-
 		// Volume comes from the saved SFX setting. The sound leads the break animation by 0.2
 		// seconds.
 		volume = PlayerPrefs.GetFloat ("SFX");
@@ -34,7 +32,7 @@ public class c : MonoBehaviour {
 		for (int i = 0, n = myColliders.Length; i < n; ++i) {
 			myColliders[i].enabled = false;
 		}
-		if (rumInside == thisFlag) {
+		if (rumInside == true) {
 			Transform clone;
 			// Drops spawn one unit up and are parented to the barrel, so they move and are
 			// destroyed along with it.
@@ -42,7 +40,7 @@ public class c : MonoBehaviour {
 			clone.transform.parent = this.gameObject.transform;
 		}
 		
-		if (ammoInside == thisFlag) {
+		if (ammoInside == true) {
 			Transform clone2;
 			clone2 = Instantiate (Ammo, transform.position + Vector3.up, transform.rotation);
 			clone2.transform.parent = this.gameObject.transform;

@@ -10,13 +10,11 @@ public class loadgame : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool thisFlag = true;
-
 		// Holding either Roll or Start on any frame opens the Logo scene.
-		if (Input.GetButton ("Roll") == thisFlag)
+		if (Input.GetButton ("Roll") == true)
 			SceneManager.LoadScene ("Logo");
 
-		if (Input.GetButton ("Start") == thisFlag)
+		if (Input.GetButton ("Start") == true)
 			SceneManager.LoadScene ("Logo");
 	}
 }

@@ -69,7 +69,6 @@ public class movement2 : MonoBehaviour {
 		}
 		
 		public virtual void Update() {
-				bool flag = true;
 				L2 = Input.GetAxisRaw("L22");
 				if (Input.GetKey(KeyCode.Space)) L2 = 1;
 				R2 = Input.GetAxisRaw("R22");
@@ -79,7 +78,7 @@ public class movement2 : MonoBehaviour {
 				if (!(Input.GetAxis("Horizontal2") == 0f) || !(Input.GetAxis("Vertical2") == 0f)) moving = true; else moving = false;
 				// running relies on exact equality with run, so speed must be assigned run itself,
 				// not a computed value.
-				if (moving == flag && speed == run) running = true; else running = false;
+				if (moving == true && speed == run) running = true; else running = false;
 				// Input is read only when grounded, so direction is locked in the air while
 				// gravity keeps adding.
 				if (component.isGrounded) {
@@ -103,8 +102,7 @@ public class movement2 : MonoBehaviour {
 		/// Steps are fixed-rate, so sprint drains and refills by 1 per physics step.
 		/// </summary>
 		public virtual void FixedUpdate() {
-				bool flag = true;
-				if (!(L2 <= 0f) && shieldOn == flag) speed = shield;
+				if (!(L2 <= 0f) && shieldOn == true) speed = shield;
 				// Sprinting needs R2 held, shield released, stamina left and movement; each step
 				// spends 1.
 				if (!(R2 <= 0f) && !(L2 > 0f) && !(sprint <= 0f) && !animator.GetBool("Dead") && moving) {
