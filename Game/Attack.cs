@@ -95,7 +95,7 @@ public class Attack : MonoBehaviour
 
     public virtual void  Update (){
         //attacking when on shield cuts off the shield 
-        bool x = targetScript2.running;
+        bool running = targetScript2.running;
         // Raising the shield blocks attacks. Attacks are allowed again only when the shield is
         // down and no attack animation is flagged.
         if (targetScript3.shieldOn == true)
@@ -114,11 +114,11 @@ public class Attack : MonoBehaviour
             y = transform.TransformDirection(Vector3.right);
             z = transform.TransformDirection(Vector3.right);
         }
-        // While running, x sends both Slash and Stab to the jump slash below instead.
-        if (Input.GetButtonDown ("Slash") == true && canAttack && !animator.GetBool ("Attacking") && !x)
+        // While running, both Slash and Stab go to the jump slash below instead.
+        if (Input.GetButtonDown ("Slash") == true && canAttack && !animator.GetBool ("Attacking") && !running)
             QuickAttack ();
         // Either animation deals StrongHit. The longer strongWait lockout follows.
-        if (Input.GetButtonDown("Stab") == true && canAttack == true && !animator.GetBool("Attacking") && !x){
+        if (Input.GetButtonDown("Stab") == true && canAttack == true && !animator.GetBool("Attacking") && !running){
             animator.SetBool("Attacking", true);
             {
                 if (Random.value < 0.5f)
@@ -147,7 +147,7 @@ public class Attack : MonoBehaviour
             StartCoroutine(strongWait());
         }
         // && binds tighter than ||, so each button has its own full set of conditions.
-        if (Input.GetButtonDown("Slash") == true && canAttack == true && !animator.GetBool("Attacking") && x == true || Input.GetButtonDown("Stab") == true && canAttack == true && !animator.GetBool("Attacking") && x == true){
+        if (Input.GetButtonDown("Slash") == true && canAttack == true && !animator.GetBool("Attacking") && running == true || Input.GetButtonDown("Stab") == true && canAttack == true && !animator.GetBool("Attacking") && running == true){
             animator.SetBool("Attacking", true);
             {
                 animator.Play("JUMPSLASH");

@@ -48,7 +48,7 @@ public class BossAI : MonoBehaviour
 		if(this.transform.position.x < this.target.transform.position.x){
 			this.frontAttack = false;
 		}
-		var x = (this.speed * Time.deltaTime);
+		var step = (this.speed * Time.deltaTime);
 		// Within MinDist and not mid-attack, the boss idles and starts an attack timer. This runs
 		// every frame until "Anim" is set, so several timers can be pending at once.
 		if(((Vector3.Distance(this.transform.position, this.target.position) <= this.MinDist) && !this.animator.GetBool("Anim")) && !this.animator.GetBool("Death")){
@@ -60,7 +60,7 @@ public class BossAI : MonoBehaviour
 		// The walk band runs from MinDist up to MaxDist. At exactly MaxDist both this and the idle
 		// branch below run, and the idle branch, coming later, wins.
 		if(((Vector3.Distance(this.transform.position, this.target.position) <= this.MaxDist) && !(Vector3.Distance(this.transform.position, this.target.position) < this.MinDist)) && (!this.animator.GetBool("Anim") && !this.animator.GetBool("Death"))){
-			this.transform.position = Vector3.MoveTowards(this.transform.position, this.target.position, x);
+			this.transform.position = Vector3.MoveTowards(this.transform.position, this.target.position, step);
 			this.animator.Play("WALK");
 		}
 		if(((Vector3.Distance(this.transform.position, this.target.position) >= this.MaxDist) && !this.animator.GetBool("Death"))){

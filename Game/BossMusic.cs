@@ -18,8 +18,8 @@ public class BossMusic : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        EndWall x = (EndWall) bossWall.GetComponent(typeof(EndWall));
-        bossEnabled = x.bossEnabled;
+        EndWall endWall = (EndWall) bossWall.GetComponent(typeof(EndWall));
+        bossEnabled = endWall.bossEnabled;
         if (!bossEnabled) levelMusic.SetActive(true);
         else
             levelMusic.SetActive(false);

@@ -31,9 +31,9 @@ public class BossSpawner : MonoBehaviour
 		// Only x follows the camera, so spawns stay centred on the view while keeping this
 		// object's y and z.
 		float x = this.MainCamera.transform.position.x;
-		Vector3 y = this.transform.position;
-		y.x = x;
-		this.transform.position = y;
+		Vector3 position = this.transform.position;
+		position.x = x;
+		this.transform.position = position;
 		// Each flag is cleared at the start of its coroutine, so only one timer of each kind runs
 		// at a time.
 		if(this.aerialSpawn){

@@ -128,8 +128,8 @@ public class Camera1 : MonoBehaviour {
 	}
 
 	void Scan() {
-		foreach(Collider player in (IEnumerable)hitColliders) {
-			if (player.gameObject.tag == "Enemy") enemies += 0.5f;
+		foreach(Collider collider in (IEnumerable)hitColliders) {
+			if (collider.gameObject.tag == "Enemy") enemies += 0.5f;
 		}
 	}
 

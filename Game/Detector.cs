@@ -46,9 +46,9 @@ public class Detector : MonoBehaviour {
 	}
 
 	void Scan() {
-		foreach(Collider player in (IEnumerable)hitColliders) {
+		foreach(Collider collider in (IEnumerable)hitColliders) {
 			// Each enemy collider counts 0.5 toward the wall thresholds.
-			if (player.gameObject.tag == "Enemy") enemies += 0.5f;
+			if (collider.gameObject.tag == "Enemy") enemies += 0.5f;
 		}
 	}
 }

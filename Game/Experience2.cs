@@ -61,8 +61,8 @@ public class Experience2 : MonoBehaviour {
 		public virtual void gainExp(float expAmount) {
 				// Experience gain is divided by level, e.g. 30 at level 3 adds 10; level 0 would
 				// divide by zero.
-				float num = expAmount / level;
-				experience += num;
+				float gained = expAmount / level;
+				experience += gained;
 		}
 		
 		/// <summary>

@@ -60,7 +60,7 @@ public class FinalBoss : MonoBehaviour
     private float enemies;
     private float radius = 1;
     private bool canMove = true;
-    private int x;
+    private int spot;
     public int hitCounter;
     public int hitsTillTeleport = 5;
     private SpriteRenderer spriteRenderer;
@@ -112,8 +112,8 @@ public class FinalBoss : MonoBehaviour
         spriteRenderer.enabled = false;
         // Random.Range with int arguments excludes the upper bound, so picks run 0 to Length-1;
         // with an empty array the index throws.
-        x = Random.Range(0, teleSpots.Length);
-        transform.position = teleSpots[x].transform.position;
+        spot = Random.Range(0, teleSpots.Length);
+        transform.position = teleSpots[spot].transform.position;
         yield return new WaitForSeconds(0.5f);
         spriteRenderer.enabled = true;
     }
@@ -161,10 +161,10 @@ public class FinalBoss : MonoBehaviour
 		if(players == 2 && player1alive && player2alive){
 		    // Picks the nearer of the two players; minDistance starts afresh each frame.
 		    minDistance = Mathf.Infinity;
-		    foreach (GameObject Hey in arr) {
-			var dist = Vector3.Distance(gameObject.transform.position,Hey.transform.position);
+		    foreach (GameObject hero in arr) {
+			var dist = Vector3.Distance(gameObject.transform.position,hero.transform.position);
 			if (dist < minDistance) {
-				closest = Hey.transform;
+				closest = hero.transform;
 				minDistance = dist;
 			}
 		}

@@ -105,9 +105,9 @@ public class FireDemon : MonoBehaviour
 
         // Boss velocity is derived from the frame-to-frame position change; with lastPos starting
         // at zero, the first frame gives a large jump.
-        Vector3 pos = boss.position - lastPos;
+        Vector3 deltaPos = boss.position - lastPos;
         lastPos = boss.position;
-        bossVel = pos / Time.deltaTime;
+        bossVel = deltaPos / Time.deltaTime;
 
 
         // frontAttack is forced true every frame, so the branches in hitDetect that need it false

@@ -60,11 +60,11 @@ public class GolemHealth : MonoBehaviour
             Hero2 = GameObject.FindGameObjectWithTag("Player2");
             Attack2 stats2 = Hero2.GetComponent(typeof(Attack2)) as Attack2;
 
-            PlayerHeath2 deadyou = Hero2.GetComponent(typeof(PlayerHeath2)) as PlayerHeath2;
+            PlayerHeath2 playerHealth2 = Hero2.GetComponent(typeof(PlayerHeath2)) as PlayerHeath2;
 
             // Player 2's values are updated only while that player is alive, so the last values
             // are kept after death.
-            if (deadyou.health > 0)
+            if (playerHealth2.health > 0)
             {
                 LightHit2 = stats2.LightHit;
                 StrongHit2 = stats2.StrongHit;

@@ -94,10 +94,10 @@ public class Health : MonoBehaviour
 			Attack2 myScript = (Attack2)Hero2.GetComponent (typeof(Attack2));
 
 			//Find playerhealth//
-			PlayerHeath2 PlayerHeath = (PlayerHeath2)Hero2.GetComponent (typeof(PlayerHeath2));
+			PlayerHeath2 playerHealth2 = (PlayerHeath2)Hero2.GetComponent (typeof(PlayerHeath2));
 
 			//is player 2 dead
-			if (PlayerHeath.health > 0) {
+			if (playerHealth2.health > 0) {
 				//get damage scores//
 				LightHit2 = myScript.LightHit;
 				StrongHit2 = myScript.StrongHit;

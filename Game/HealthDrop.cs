@@ -26,14 +26,14 @@ public class HealthDrop : MonoBehaviour
 	}
 	
 	//if the player collides with the item//
-	public IEnumerator OnTriggerEnter (Collider meat)
+	public IEnumerator OnTriggerEnter (Collider other)
 	{
 		// Colliders are disabled before the wait so the item cannot heal twice during its 1.5 s
 		// lifetime.
-		if (meat.gameObject.tag == "Player" || meat.gameObject.tag == "Player2") {
+		if (other.gameObject.tag == "Player" || other.gameObject.tag == "Player2") {
 
 			//heal the player script//
-			meat.SendMessage ("healthPowerup", null, SendMessageOptions.DontRequireReceiver);
+			other.SendMessage ("healthPowerup", null, SendMessageOptions.DontRequireReceiver);
             
             //disable colliders and sprite of the meat, play sound//
             BoxCollider[] myColliders = gameObject.GetComponents<BoxCollider> ();

@@ -83,18 +83,18 @@ public class HitDamage : MonoBehaviour
         firstPlayer = PlayerPrefs.GetFloat("firstPlayer");
         if (players == 2 || firstPlayer == 1)
         {
-            Attack x = (Attack) Hero.GetComponent(typeof(Attack));
-            LightHit = x.LightHit;
-            StrongHit = x.StrongHit;
-            PistolHit = x.PistolHit;
+            Attack stats = (Attack) Hero.GetComponent(typeof(Attack));
+            LightHit = stats.LightHit;
+            StrongHit = stats.StrongHit;
+            PistolHit = stats.PistolHit;
         }
 
         if (players == 2 || firstPlayer == 2)
         {
-            Attack2 y = (Attack2) Hero2.GetComponent(typeof(Attack2));
-            LightHit2 = y.LightHit;
-            StrongHit2 = y.StrongHit;
-            PistolHit2 = y.PistolHit;
+            Attack2 stats2 = (Attack2) Hero2.GetComponent(typeof(Attack2));
+            LightHit2 = stats2.LightHit;
+            StrongHit2 = stats2.StrongHit;
+            PistolHit2 = stats2.PistolHit;
         }
 
         // PingPong runs 0 to 1 and back over 2/speed seconds. With speed 1 the colour goes A to B

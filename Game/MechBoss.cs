@@ -103,9 +103,9 @@ public class MechBoss : MonoBehaviour {
 		playerView = targetScript.player;
 
 		// The boss's velocity is taken from the change in position since the last frame.
-		Vector3 curPos = boss.position - lastPos;
+		Vector3 deltaPos = boss.position - lastPos;
 		lastPos = boss.position;
-		bossVel = curPos / Time.deltaTime;
+		bossVel = deltaPos / Time.deltaTime;
 
 		frontAttack = true;
 

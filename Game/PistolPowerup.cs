@@ -13,8 +13,8 @@ public class PistolPowerup : MonoBehaviour
 
     }
 
-    public virtual void OnTriggerEnter (Collider pistol) {
-        if (pistol.gameObject.tag == "Player" || pistol.gameObject.tag == "Player2")
+    public virtual void OnTriggerEnter (Collider other) {
+        if (other.gameObject.tag == "Player" || other.gameObject.tag == "Player2")
         {
             ammo = PlayerPrefs.GetFloat("ammo");
             // "ammo" is 0 only before the first pickup ever (the default, or a missing key). It is
@@ -27,8 +27,8 @@ public class PistolPowerup : MonoBehaviour
             PlayerPrefs.SetFloat("ammo", 1);
             // The message goes to every script on the player's object. The lower-case name matches
             // Attack.pistolPowerup, and the capitalised one is sent too.
-            pistol.SendMessage("pistolPowerup", null, SendMessageOptions.DontRequireReceiver);
-            pistol.SendMessage("PistolPowerup", null, SendMessageOptions.DontRequireReceiver);
+            other.SendMessage("pistolPowerup", null, SendMessageOptions.DontRequireReceiver);
+            other.SendMessage("PistolPowerup", null, SendMessageOptions.DontRequireReceiver);
             SFX.SendMessage("PistolPowerup",null, SendMessageOptions.DontRequireReceiver);
             // The pickup is destroyed so it can be collected only once.
             Destroy(gameObject);

@@ -12,11 +12,10 @@ public class PupSpawn: MonoBehaviour
     }
     public virtual void Start()
     {
-        GameObject MainCamera = null;
-        MainCamera = GameObject.FindGameObjectWithTag("Pause");
+        GameObject pauseObject = GameObject.FindGameObjectWithTag("Pause");
         // Places this object distance units to the right of the object tagged "Pause". For
         // example, Pause at x = 10 gives x = 15.
-        float valx = MainCamera.transform.position.x + distance;
+        float valx = pauseObject.transform.position.x + distance;
         Vector3 newPos = transform.position;
         newPos.x = valx;
         transform.position = newPos;

@@ -16,8 +16,8 @@ public class RumPower : MonoBehaviour {
 		/// Either player's hero picks up the rum; the first pickup ever shows a tutorial,
 		/// remembered in the "rum" preference.
 		/// </summary>
-		public virtual void OnTriggerEnter(Collider Spawnwall) {
-				if (Spawnwall.gameObject.tag == "Player" || Spawnwall.gameObject.tag == "Player2") {
+		public virtual void OnTriggerEnter(Collider other) {
+				if (other.gameObject.tag == "Player" || other.gameObject.tag == "Player2") {
 						rum = PlayerPrefs.GetFloat("rum");
 						if (rum == 0f) {
 								RumTutorial.SendMessage("Tutorial", null, SendMessageOptions.DontRequireReceiver);
@@ -25,8 +25,8 @@ public class RumPower : MonoBehaviour {
 						}
 						// Power-up messages go to every component on the collider's object, and
 						// the pickup is then destroyed so it applies only once.
-						Spawnwall.SendMessage("attackPowerup", null, SendMessageOptions.DontRequireReceiver);
-						Spawnwall.SendMessage("StrengthPowerup", null, SendMessageOptions.DontRequireReceiver);
+						other.SendMessage("attackPowerup", null, SendMessageOptions.DontRequireReceiver);
+						other.SendMessage("StrengthPowerup", null, SendMessageOptions.DontRequireReceiver);
 						SFX.SendMessage("Rum", null, SendMessageOptions.DontRequireReceiver);
 						UnityEngine.Object.Destroy(gameObject);
 				}

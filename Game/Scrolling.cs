@@ -18,9 +18,9 @@ public class Scrolling : MonoBehaviour {
 		}
 		
 		if(transform.localPosition.x <= leftPos) {
-			Vector3 y = transform.localPosition;
-			y.x = restartPos;
-			transform.localPosition = y;
+			Vector3 position = transform.localPosition;
+			position.x = restartPos;
+			transform.localPosition = position;
 		}
 	}
 }

@@ -24,21 +24,21 @@ public class Shield2 : MonoBehaviour {
 		
 		public virtual void Update() {
 				facingRight = targetScript.facingRight;
-				float num = Input.GetAxisRaw("L22");
-				if (Input.GetKey(KeyCode.Space)) num = 1;
+				float trigger = Input.GetAxisRaw("L22");
+				if (Input.GetKey(KeyCode.Space)) trigger = 1;
 				// shieldOn makes only one shield spawn per press; it clears when the input is
 				// released.
-				if (!(num <= 0) && !shieldOn && facingRight == true && !broken) {
+				if (!(trigger <= 0) && !shieldOn && facingRight == true && !broken) {
 						shieldOn = true;
-						Transform transform = (Transform)UnityEngine.Object.Instantiate(rightShield, this.transform.position, this.transform.rotation);
-						transform.transform.parent = gameObject.transform;
+						Transform rightInstance = (Transform)UnityEngine.Object.Instantiate(rightShield, this.transform.position, this.transform.rotation);
+						rightInstance.transform.parent = gameObject.transform;
 				}
-				if (!(num <= 0) && !shieldOn && !facingRight && !broken) {
+				if (!(trigger <= 0) && !shieldOn && !facingRight && !broken) {
 						shieldOn = true;
-						Transform transform2 = (Transform)UnityEngine.Object.Instantiate(leftShield, this.transform.position, this.transform.rotation);
-						transform2.transform.parent = gameObject.transform;
+						Transform leftInstance = (Transform)UnityEngine.Object.Instantiate(leftShield, this.transform.position, this.transform.rotation);
+						leftInstance.transform.parent = gameObject.transform;
 				}
-				if (!(num > 0)) shieldOn = false;
+				if (!(trigger > 0)) shieldOn = false;
 		}
 		
 		/// <summary>
@@ -57,8 +57,8 @@ public class Shield2 : MonoBehaviour {
 		
 		public virtual void destroyShield() {
 				// Removes this hero's own shields, the "Shield" objects parented to it.
-				GameObject[] array = GameObject.FindGameObjectsWithTag("Shield");
-				for (int num = 0; num < Extensions.get_length(array); num++) if (array[num].transform.parent == transform) UnityEngine.Object.Destroy(array[num]);
+				GameObject[] shields = GameObject.FindGameObjectsWithTag("Shield");
+				for (int i = 0; i < Extensions.get_length(shields); i++) if (shields[i].transform.parent == transform) UnityEngine.Object.Destroy(shields[i]);
 		}
 		
 		public Shield2() {

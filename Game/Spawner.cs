@@ -59,14 +59,14 @@ public class Spawner : MonoBehaviour {
 	{
 		Debug.Log("PLAYER DETECTED");
 		if(back == true) {
-			Vector3 y = transform.position;
-			y.x = MainCamera.transform.position.x - distance;
-			Instantiate(Enemy, y, transform.rotation);
+			Vector3 position = transform.position;
+			position.x = MainCamera.transform.position.x - distance;
+			Instantiate(Enemy, position, transform.rotation);
 		}
 		if(front == true) {
-			Vector3 x = transform.position;
-			x.x = MainCamera.transform.position.x + distance;
-			Instantiate(Enemy, x, transform.rotation);
+			Vector3 position = transform.position;
+			position.x = MainCamera.transform.position.x + distance;
+			Instantiate(Enemy, position, transform.rotation);
 		}
 		// Destroying itself makes each spawner fire at most once, even if both players trigger it
 		// in the same frame.

@@ -69,9 +69,9 @@ public class Triton : MonoBehaviour {
 
 		// Velocity comes from the position change since the last frame, e.g. moving 0.1 units in a
 		// 0.02 s frame gives 5 units per second.
-		Vector3 vel = boss.position - lastPos;
+		Vector3 deltaPos = boss.position - lastPos;
 		lastPos = boss.position;
-		bossVel = vel/Time.deltaTime;
+		bossVel = deltaPos/Time.deltaTime;
 
 		// At exactly zero horizontal velocity both branches run, so the second one wins and
 		// frontAttack ends true with a leftward ray.

@@ -96,7 +96,7 @@ public class Attack2 : MonoBehaviour {
 	public void Update () {
 		
 		// Holds the running flag, so attacks while sprinting become the jump slash below.
-		bool moving = targetScript2.running;
+		bool running = targetScript2.running;
 		
 		if (targetScript3.shieldOn == true)
 
@@ -132,11 +132,11 @@ public class Attack2 : MonoBehaviour {
 
 		// Attacking stays true until quickWait or strongWait clears it, which blocks new attacks
 		// in the meantime.
-		if (Input.GetButtonDown ("Slash2") == true && canAttack && !animator.GetBool("Attacking") && !moving) {
+		if (Input.GetButtonDown ("Slash2") == true && canAttack && !animator.GetBool("Attacking") && !running) {
 			QuickAttack();
 		}
 
-		if (Input.GetButtonDown ("Stab2") == true && canAttack == true && !animator.GetBool("Attacking") && !moving) {
+		if (Input.GetButtonDown ("Stab2") == true && canAttack == true && !animator.GetBool("Attacking") && !running) {
 			animator.SetBool ("Attacking", true);
 			
 			if (Random.value < 0.5f)
@@ -169,7 +169,7 @@ public class Attack2 : MonoBehaviour {
 
 
 		// && binds tighter than ||, so either button triggers this while running.
-		if (Input.GetButtonDown ("Slash2") == true && canAttack == true && !animator.GetBool("Attacking") && moving == true || Input.GetButtonDown ("Stab2") == true && canAttack == true && !animator.GetBool("Attacking") && moving == true) {
+		if (Input.GetButtonDown ("Slash2") == true && canAttack == true && !animator.GetBool("Attacking") && running == true || Input.GetButtonDown ("Stab2") == true && canAttack == true && !animator.GetBool("Attacking") && running == true) {
 			animator.SetBool ("Attacking", true);
 			
 			animator.Play("JUMPSLASH");

@@ -74,14 +74,14 @@ public class movement2 : MonoBehaviour {
 				R2 = Input.GetAxisRaw("R22");
 				if (Input.GetKey(KeyCode.LeftShift)) R2 = 1;
 				shieldOn = targetScript.shieldOn;
-				CharacterController component = GetComponent<CharacterController>();
+				CharacterController controller = GetComponent<CharacterController>();
 				if (!(Input.GetAxis("Horizontal2") == 0f) || !(Input.GetAxis("Vertical2") == 0f)) moving = true; else moving = false;
 				// running relies on exact equality with run, so speed must be assigned run itself,
 				// not a computed value.
 				if (moving == true && speed == run) running = true; else running = false;
 				// Input is read only when grounded, so direction is locked in the air while
 				// gravity keeps adding.
-				if (component.isGrounded) {
+				if (controller.isGrounded) {
 						moveDirection = new Vector3(Input.GetAxis("Horizontal2"), Input.GetAxis("Vertical2"), 0f);
 						moveDirection = transform.TransformDirection(moveDirection);
 						moveDirection *= speed;
@@ -94,7 +94,7 @@ public class movement2 : MonoBehaviour {
 				// Dead characters stop moving and stop accumulating gravity.
 				if (!animator.GetBool("Dead")) {
 						moveDirection.y -= gravity * Time.deltaTime;
-						component.Move(moveDirection * Time.deltaTime);
+						controller.Move(moveDirection * Time.deltaTime);
 				}
 		}
 		
