@@ -75,7 +75,6 @@ public class Attack : MonoBehaviour
             attackSkill = (int)PlayerPrefs.GetFloat("attack3");
             shootSkill = (int)PlayerPrefs.GetFloat("shoot3");
         }
-        level = (int)targetScript4.level;
         //set varius attacks
         if (level >= 7)
             attackalg = 4;
@@ -102,17 +101,11 @@ public class Attack : MonoBehaviour
             canAttack = false;
         if (!targetScript3.shieldOn && !animator.GetBool("Attacking"))
             canAttack = true;
-        Vector3 y = default(Vector3), z = default(Vector3);
-        // DirectionRay1, y and z all hold the same facing direction.
         if (!targetScript.facingRight){
             DirectionRay1 = transform.TransformDirection(Vector3.left);
-            y = transform.TransformDirection(Vector3.left);
-            z = transform.TransformDirection(Vector3.left);
         }
         if (targetScript.facingRight == true){
             DirectionRay1 = transform.TransformDirection(Vector3.right);
-            y = transform.TransformDirection(Vector3.right);
-            z = transform.TransformDirection(Vector3.right);
         }
         // While running, both Slash and Stab go to the jump slash below instead.
         if (Input.GetButtonDown ("Slash") == true && canAttack && !animator.GetBool ("Attacking") && !running)
@@ -127,8 +120,8 @@ public class Attack : MonoBehaviour
                     animator.Play("COMBO2");
             }
             RaycastHit hit1;
-            Debug.DrawRay(transform.position, z * range, Color.blue);
-            if (Physics.Raycast(transform.position, z, out hit1, range))
+            Debug.DrawRay(transform.position, DirectionRay1 * range, Color.blue);
+            if (Physics.Raycast(transform.position, DirectionRay1, out hit1, range))
             {//when raycast hits enemy
                 if (hit1.collider.gameObject.tag == "Enemy")
                 {
@@ -153,10 +146,10 @@ public class Attack : MonoBehaviour
                 animator.Play("JUMPSLASH");
             }
             RaycastHit hit1;
-            Debug.DrawRay(transform.position, y * range, Color.blue);
+            Debug.DrawRay(transform.position, DirectionRay1 * range, Color.blue);
             // The jump slash reaches 0.5 further than range, 2.0 with the default 1.5, but the
             // debug ray shows only range.
-            if (Physics.Raycast(transform.position, y, out hit1, 0.5f + range))
+            if (Physics.Raycast(transform.position, DirectionRay1, out hit1, 0.5f + range))
             {//when raycast hits enemy
                 if (hit1.collider.gameObject.tag == "Enemy")
                 {
@@ -219,7 +212,7 @@ public class Attack : MonoBehaviour
         SFX.SendMessage("Shoot", null, SendMessageOptions.DontRequireReceiver);
         // The bullet spawns one unit above the muzzle and ignores the shooter's collider, so it
         // cannot hit the shooter.
-        Transform bullet = (Transform)Instantiate(bulletPrefab, myMuzzle.transform.position + Vector3.up, Quaternion.identity);
+        Transform bullet = Instantiate(bulletPrefab, myMuzzle.transform.position + Vector3.up, Quaternion.identity);
         Physics.IgnoreCollision(bullet.GetComponent<Collider>(), GetComponent<Collider>());
         if (!targetScript.facingRight)
         {

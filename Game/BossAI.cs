@@ -101,7 +101,7 @@ public class BossAI : MonoBehaviour
 				this.animator.SetBool("Anim", true);
 			}
 			this.StartCoroutine(this.raycast());
-			(GetComponent<AudioSource>() as AudioSource).PlayOneShot(Swing);
+			GetComponent<AudioSource>().PlayOneShot(Swing);
 			yield return new UnityEngine.WaitForSeconds(this.attackWait);
 			this.animator.SetBool("Anim", false);
 		}
@@ -115,7 +115,7 @@ public class BossAI : MonoBehaviour
 	public virtual IEnumerator raycast ()
 	{
 		yield return new WaitForSeconds(this.animWait);
-		var Hit1 = default(RaycastHit);
+		RaycastHit Hit1;
 		Debug.DrawRay(this.transform.position, (this.DirectionRay1 * this.quickRange), Color.blue);
 		if(Physics.Raycast(this.transform.position, this.DirectionRay1, out Hit1, this.quickRange)){
 			if((Hit1.collider.gameObject.tag == "Player")){
@@ -132,7 +132,7 @@ public class BossAI : MonoBehaviour
 			// On a shield hit no damage is sent, but the player behind the shield is still knocked
 			// back.
 			if((Hit1.collider.gameObject.tag == "Shield")){
-				(GetComponent<AudioSource>() as AudioSource).PlayOneShot(Block);
+				GetComponent<AudioSource>().PlayOneShot(Block);
 				if((this.frontAttack == true)){
 					this.target.gameObject.SendMessage("knockleft", null, SendMessageOptions.DontRequireReceiver);
 				}

@@ -49,8 +49,7 @@ public class BossSpawner : MonoBehaviour
 		this.aerialSpawn = false;
 		yield return new WaitForSeconds(this.aerialTimer);
 		var v3 = this.transform.position;
-		var trans = this.transform.rotation;
-		trans = Quaternion.Euler(0, 0, 0);
+		var trans = Quaternion.Euler(0, 0, 0);
 		v3.y = this.yPosition;
 		// The projectile lands at one of four x/z corner combinations, at a fixed height and with
 		// no rotation.
@@ -66,7 +65,7 @@ public class BossSpawner : MonoBehaviour
 		else {
 			v3.z = this.zPosition2;
 		}
-		var clone = Instantiate(this.Aerial, v3, trans);
+		Instantiate(this.Aerial, v3, trans);
 		// Damage goes to the first object tagged CannonBall that is found, which may not be the
 		// clone just spawned.
 		var cannon = GameObject.FindGameObjectWithTag("CannonBall");
@@ -90,7 +89,7 @@ public class BossSpawner : MonoBehaviour
 		else {
 			v3.x = (v3.x + this.enemyDistance);
 		}
-		var clone = Instantiate(this.Enemy, v3, this.transform.rotation);
+		Instantiate(this.Enemy, v3, this.transform.rotation);
 		this.enemySpawn = true;
 	}
 }

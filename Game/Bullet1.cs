@@ -26,11 +26,9 @@ public class Bullet1 : MonoBehaviour
     public virtual void Update()
     {
         // Only z is pinned each frame; x and y stay free for physics to move the bullet.
-        float heroZ = this.heroposition.z;
-        float newZ = heroZ;
-        Vector3 vector = this.transform.position;
-        vector.z = newZ;
-        transform.position = vector;
+        Vector3 position = this.transform.position;
+        position.z = this.heroposition.z;
+        transform.position = position;
     }
 
     public virtual void OnCollisionEnter(Collision Hit3)

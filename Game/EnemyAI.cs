@@ -186,14 +186,14 @@ public class EnemyAI : MonoBehaviour
 			// becomes 22.5 and returns to 15.
 			if (twoAlive == true && low == true) {
 				low = false;
-				speed = speed *= twoplayerMulti;
-				damage = damage *= twoplayerMulti;
+				speed *= twoplayerMulti;
+				damage *= twoplayerMulti;
 			}
 
 			if (twoAlive == false && low == false) {
 				low = true;
-				speed = speed /= twoplayerMulti;
-				damage = damage /= twoplayerMulti;
+				speed /= twoplayerMulti;
+				damage /= twoplayerMulti;
 		}
 		// After the enemy has passed left of the camera it keeps chasing from up to 100 units
 		// away.

@@ -441,7 +441,7 @@ public class FinalBoss : MonoBehaviour
             yield return new WaitForSeconds(0.6f);											//waits for the shot to come out in the animation
             // Spawns one unit above the muzzle and ignores collision with the boss so the shot
             // does not hit its shooter.
-            Transform bullet = Instantiate(bulletPrefab, myMuzzle.transform.position + Vector3.up, Quaternion.identity) as Transform;
+            Transform bullet = Instantiate(bulletPrefab, myMuzzle.transform.position + Vector3.up, Quaternion.identity);
             Physics.IgnoreCollision(bullet.GetComponent<Collider>(), gameObject.GetComponent<Collider>());
             if (frontAttack == true)																	//if the dragon is facing forwards, then...
             {

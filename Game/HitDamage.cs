@@ -215,6 +215,6 @@ public class HitDamage : MonoBehaviour
         v3.z = v3.z + distance;
         GameObject number = hitDamage;
         yield return new WaitForSeconds(0.1f);
-        GameObject hitdamageind = (GameObject) UnityEngine.Object.Instantiate(number, v3, transform.rotation);
+        UnityEngine.Object.Instantiate(number, v3, transform.rotation);
     }
 }

@@ -189,7 +189,7 @@ public class MechBoss : MonoBehaviour {
 			animator.SetBool ("Anim", true);
 			animator.Play ("RANGED");
 			yield return new WaitForSeconds (0.75f);
-			Transform bullet = Instantiate (missle, transform.position, Quaternion.identity) as Transform;
+			Instantiate (missle, transform.position, Quaternion.identity);
 
 			yield return new WaitForSeconds (1.139f);
 			animator.SetBool ("Anim", false);

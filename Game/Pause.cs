@@ -45,8 +45,7 @@ public class Pause: MonoBehaviour
     }
     public virtual void pause()
     {
-        GameObject MainCamera = null;
-        MainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject MainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         // Moves this object to the camera's x so the pause menu, placed from this object, appears
         // in view.
         float valx = MainCamera.transform.position.x;

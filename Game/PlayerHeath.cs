@@ -116,7 +116,7 @@ public class PlayerHeath : MonoBehaviour
         if (this.players == 1)
         {
             // Single player heals half of max; the clamp in Update caps it.
-            this.health = this.health = this.health + this.maxhealth / 2;
+            this.health = this.health + this.maxhealth / 2;
         }
         else
         {

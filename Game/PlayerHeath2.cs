@@ -55,7 +55,7 @@ public class PlayerHeath2 : MonoBehaviour {
 		}
 		
 		public virtual void Update() {
-				PlayerHeath playerHeath = default(PlayerHeath);
+				PlayerHeath playerHeath = null;
 				// In two-player games the other hero's health decides whether both are down before
 				// restarting.
 				if (players == 2) playerHeath = (PlayerHeath)Hero.GetComponent(typeof(PlayerHeath));
@@ -81,7 +81,7 @@ public class PlayerHeath2 : MonoBehaviour {
 		public virtual void healthPowerup() {
 				// One player regains half of max, clamped by Update; in two-player mode health is
 				// fully restored.
-				if (players == 1) health = health += maxhealth / 2; else health = maxhealth;
+				if (players == 1) health += maxhealth / 2; else health = maxhealth;
 		}
 		
 		public virtual IEnumerator ApplyDamage(float damage) {
@@ -104,7 +104,7 @@ public class PlayerHeath2 : MonoBehaviour {
 				yield return new WaitForSeconds(1.5f);
 				youDied.SetActive(true);
 				yield return new WaitForSeconds(4);
-				float skillPoints = default(float);
+				float skillPoints = 0;
 				if (player == 1) skillPoints = PlayerPrefs.GetFloat("skillPoints1");
 				if (player == 2) skillPoints = PlayerPrefs.GetFloat("skillPoints2");
 				if (player == 3) skillPoints = PlayerPrefs.GetFloat("skillPoints3");

@@ -29,14 +29,14 @@ public class Shield : MonoBehaviour
         if (!(trigger <= 0) && !this.shieldOn && this.facingRight == true && !this.broken)
         {
             this.shieldOn = true;
-            Transform rightInstance = (Transform)UnityEngine.Object.Instantiate(this.rightShield, this.transform.position, this.transform.rotation);
+            Transform rightInstance = UnityEngine.Object.Instantiate(this.rightShield, this.transform.position, this.transform.rotation);
             rightInstance.transform.parent = this.gameObject.transform;
         }
 
         if (!(trigger <= 0) && !this.shieldOn && !this.facingRight && !this.broken)
         {
             this.shieldOn = true;
-            Transform leftInstance = (Transform)UnityEngine.Object.Instantiate(this.leftShield, this.transform.position, this.transform.rotation);
+            Transform leftInstance = UnityEngine.Object.Instantiate(this.leftShield, this.transform.position, this.transform.rotation);
             leftInstance.transform.parent = this.gameObject.transform;
         }
 

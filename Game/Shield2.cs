@@ -30,12 +30,12 @@ public class Shield2 : MonoBehaviour {
 				// released.
 				if (!(trigger <= 0) && !shieldOn && facingRight == true && !broken) {
 						shieldOn = true;
-						Transform rightInstance = (Transform)UnityEngine.Object.Instantiate(rightShield, this.transform.position, this.transform.rotation);
+						Transform rightInstance = UnityEngine.Object.Instantiate(rightShield, this.transform.position, this.transform.rotation);
 						rightInstance.transform.parent = gameObject.transform;
 				}
 				if (!(trigger <= 0) && !shieldOn && !facingRight && !broken) {
 						shieldOn = true;
-						Transform leftInstance = (Transform)UnityEngine.Object.Instantiate(leftShield, this.transform.position, this.transform.rotation);
+						Transform leftInstance = UnityEngine.Object.Instantiate(leftShield, this.transform.position, this.transform.rotation);
 						leftInstance.transform.parent = gameObject.transform;
 				}
 				if (!(trigger > 0)) shieldOn = false;

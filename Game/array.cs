@@ -26,8 +26,7 @@ public class array : MonoBehaviour {
 	{
 		// minDistance starts afresh each frame, so closest is the nearer hero now.
 		minDistance = Mathf.Infinity;
-		foreach(object x in arr) {
-			GameObject hero = (GameObject)x;
+		foreach(GameObject hero in arr) {
 			float distance = Vector3.Distance(transform.position, hero.transform.position);
 			
 			if(distance < minDistance) {

@@ -115,21 +115,6 @@ public class Attack2 : MonoBehaviour {
 			DirectionRay1 = transform.TransformDirection(Vector3.right); 
 		}
 
-		Vector3 fwd = transform.TransformDirection(Vector3.left); 
-		Vector3 left = transform.TransformDirection (Vector3.left);
-
-		if (!targetScript.facingRight) {
-			fwd = transform.TransformDirection(Vector3.left); 
-			left = transform.TransformDirection (Vector3.left);
-			
-		}
-
-		if (targetScript.facingRight == true) { 
-			fwd = transform.TransformDirection(Vector3.right); 
-			left = transform.TransformDirection (Vector3.right);
-
-		}
-
 		// Attacking stays true until quickWait or strongWait clears it, which blocks new attacks
 		// in the meantime.
 		if (Input.GetButtonDown ("Slash2") == true && canAttack && !animator.GetBool("Attacking") && !running) {
@@ -145,9 +130,9 @@ public class Attack2 : MonoBehaviour {
 				animator.Play ("COMBO2");
 			
 			RaycastHit hit;
-			Debug.DrawRay (transform.position, fwd * range, Color.blue);
+			Debug.DrawRay (transform.position, DirectionRay1 * range, Color.blue);
 			
-			if ((Physics.Raycast (transform.position, fwd, out hit, range))) {
+			if ((Physics.Raycast (transform.position, DirectionRay1, out hit, range))) {
 				if (hit.collider.gameObject.tag == "Enemy") {
 					
 					hit.collider.gameObject.SendMessage ("HitDamage22", StrongHit, SendMessageOptions.DontRequireReceiver);
@@ -175,10 +160,10 @@ public class Attack2 : MonoBehaviour {
 			animator.Play("JUMPSLASH");
 			
 			RaycastHit hit;
-			Debug.DrawRay (transform.position, left * range, Color.blue);
+			Debug.DrawRay (transform.position, DirectionRay1 * range, Color.blue);
 
 			// The jump slash reaches 0.5 further than the debug ray drawn above.
-			if ((Physics.Raycast (transform.position, left, out hit, 0.5f + range))) {
+			if ((Physics.Raycast (transform.position, DirectionRay1, out hit, 0.5f + range))) {
 				if (hit.collider.gameObject.tag == "Enemy") {
 					
 					hit.collider.gameObject.SendMessage ("HitDamage12", LightHit, SendMessageOptions.DontRequireReceiver);

@@ -22,7 +22,7 @@ public class wallFollow2 : MonoBehaviour {
 		bossEnabled = script.bossEnabled;
 		detected = script.detected;
 		// Follows whichever player Camera1 currently holds, ten units behind on X.
-		target = ((GameObject)script.player).transform;
+		target = script.player.transform;
 		
 		//Move
 		transform.position = target.position + new Vector3(-10,0,0);
