@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityScript.Lang;
+using System.Collections;
 
 public class BossScanner : MonoBehaviour
 {
@@ -20,10 +20,7 @@ public class BossScanner : MonoBehaviour
 	
 	public virtual void Scan ()
 	{
-		var collider1 = default(Collider);
-		var enumerator = UnityRuntimeServices.GetEnumerator(this.hitColliders);
-		while (enumerator.MoveNext()) {
-			collider1 = (enumerator.Current as Collider);
+		foreach (Collider collider1 in (IEnumerable)this.hitColliders) {
 			// Both player tags are counted. Colliders on the same object count separately.
 			if(((collider1.gameObject.tag == "Player") || (collider1.gameObject.tag == "Player2"))){
 				this.player += 1;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityScript.Lang;
 /// <summary>
 /// Spawns a shield facing the hero's direction while "L22" or Space is held.
 /// </summary>
@@ -58,7 +57,7 @@ public class Shield2 : MonoBehaviour {
 		public virtual void destroyShield() {
 				// Removes this hero's own shields, the "Shield" objects parented to it.
 				GameObject[] shields = GameObject.FindGameObjectsWithTag("Shield");
-				for (int i = 0; i < Extensions.get_length(shields); i++) if (shields[i].transform.parent == transform) UnityEngine.Object.Destroy(shields[i]);
+				for (int i = 0; i < shields.Length; i++) if (shields[i].transform.parent == transform) UnityEngine.Object.Destroy(shields[i]);
 		}
 		
 		public Shield2() {

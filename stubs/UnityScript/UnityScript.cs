@@ -1,5 +1,4 @@
-// Stand-in for the UnityScript/Boo runtime that converted scripts import: the JavaScript-like
-// Array, UnityRuntimeServices.GetEnumerator and Extensions.get_length.
+// Stand-in for the UnityScript runtime's JavaScript-like Array, which two converted scripts hold.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -37,15 +36,5 @@ namespace UnityScript.Lang
 		}
 
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object obj) { return ((IEnumerable)obj).GetEnumerator(); }
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array) { return array.Length; }
 	}
 }
