@@ -29,7 +29,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J25_BossAIChasesTheHeroSwingsAndIsBlockedByTheShield()
+	public void BossAIChasesTheHeroSwingsAndIsBlockedByTheShield()
 	{
 		var (hero, health, _) = Arena();
 		GameObject boss = Stage.Enemy(4, 0, typeof(BossAI));
@@ -55,7 +55,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J26_AztekGodWalksItsRouteAndBreaksAFacingShield()
+	public void AztekGodWalksItsRouteAndBreaksAFacingShield()
 	{
 		var (hero, health, sound) = Arena();
 		hero.transform.position = new Vector3(0, 0, 20);
@@ -84,7 +84,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J27_TritonWalksItsRouteAndStrikesTheWayItFaces()
+	public void TritonWalksItsRouteAndStrikesTheWayItFaces()
 	{
 		var (hero, health, sound) = Arena();
 		hero.transform.position = new Vector3(0, 0, 20);
@@ -116,7 +116,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J28_StoneGolemSmashesOnItsRouteAndSpeedsUpAsItWeakens()
+	public void StoneGolemSmashesOnItsRouteAndSpeedsUpAsItWeakens()
 	{
 		var (hero, health, sound) = Arena();
 		hero.transform.position = new Vector3(0, 0, 20);
@@ -176,7 +176,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J29_FireDemonRaisesItsFirewallWhichBurnsTheHero()
+	public void FireDemonRaisesItsFirewallWhichBurnsTheHero()
 	{
 		var (hero, health, sound) = Arena();
 		hero.transform.position = new Vector3(0, 0, 20);
@@ -214,7 +214,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J30_MechBossFiresMissilesSmashesAndDashes()
+	public void MechBossFiresMissilesSmashesAndDashes()
 	{
 		var (hero, health, sound) = Arena();
 		hero.transform.position = new Vector3(2.8f, 0, -0.8f);
@@ -268,7 +268,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J31_FinalBossStrikesHeroesOnEitherSideShootsOnceAndTeleports()
+	public void FinalBossStrikesHeroesOnEitherSideShootsOnceAndTeleports()
 	{
 		var (hero, health, sound) = Arena();
 		GameObject boss = Stage.Enemy(3, 0, typeof(FinalBoss), typeof(Health));

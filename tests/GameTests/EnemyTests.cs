@@ -6,7 +6,7 @@ using static Play;
 public class EnemyTests
 {
 	[Fact]
-	public void J20_EnemyChasesSwingsAndIsBlockedByAFacingShield()
+	public void EnemyChasesSwingsAndIsBlockedByAFacingShield()
 	{
 		var (one, sound) = Stage.Solo();
 		var ai = Stage.Enemy(5, 0, typeof(EnemyAI)).GetComponent<EnemyAI>();
@@ -77,7 +77,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J21_EnemiesLoseTheHittersDamageDieAndRewardTheLastHitter()
+	public void EnemiesLoseTheHittersDamageDieAndRewardTheLastHitter()
 	{
 		Play.Fresh();
 		Stage.World();
@@ -140,7 +140,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J22_HitNumbersShowTheHittersDamageAndTheEnemyFlashes()
+	public void HitNumbersShowTheHittersDamageAndTheEnemyFlashes()
 	{
 		Play.Fresh();
 		Stage.World();
@@ -173,7 +173,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J23_BulletsHitEnemiesAndPlayersAndEndOnTime()
+	public void BulletsHitEnemiesAndPlayersAndEndOnTime()
 	{
 		Play.Fresh();
 		Stage.World();
@@ -227,7 +227,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void J24_SpawnersBringEnemiesAndCannonballs()
+	public void SpawnersBringEnemiesAndCannonballs()
 	{
 		// Both heroes reaching it in the same frame, then one hero: one enemy at each place it sets.
 		Transform minion = null;

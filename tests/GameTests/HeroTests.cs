@@ -6,7 +6,7 @@ using static Play;
 public class HeroTests
 {
 	[Fact]
-	public void J13_BothHeroesWalkRunAndSlowBehindTheShield()
+	public void BothHeroesWalkRunAndSlowBehindTheShield()
 	{
 		Play.Fresh();
 		Stage.Sounds();
@@ -63,7 +63,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J14_HeroesTurnWithTheStickAndShowTheChosenLooks()
+	public void HeroesTurnWithTheStickAndShowTheChosenLooks()
 	{
 		Play.Fresh();
 		Stage.Save(2, 1);
@@ -132,7 +132,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J15_HeroesSlashStabAndShootWithDamageFromTheirSkills()
+	public void HeroesSlashStabAndShootWithDamageFromTheirSkills()
 	{
 		Play.Fresh();
 		AudioSource sound = Stage.Sounds();
@@ -211,7 +211,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J16_DodgeRollsSixStepsAndKnocksBack()
+	public void DodgeRollsSixStepsAndKnocksBack()
 	{
 		Play.Fresh();
 		Stage.Save(2, 1);
@@ -246,7 +246,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J17_ShieldRaisesOnTheFacingSideAndBreaks()
+	public void ShieldRaisesOnTheFacingSideAndBreaks()
 	{
 		Play.Fresh();
 		Stage.Save(2, 1);
@@ -285,7 +285,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J18_HealthTakesDamageHealsAndEndsTheGameWhenAllAreDown()
+	public void HealthTakesDamageHealsAndEndsTheGameWhenAllAreDown()
 	{
 		Play.Fresh();
 		AudioSource sound = Stage.Sounds();
@@ -345,7 +345,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J19_ExperienceLevelsUpAndRebuildsTheHero()
+	public void ExperienceLevelsUpAndRebuildsTheHero()
 	{
 		Play.Fresh();
 		AudioSource sound = Stage.Sounds();

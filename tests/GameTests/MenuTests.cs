@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void J1_BootWritesDefaultsOnceAndGoesToLogo()
+	public void BootWritesDefaultsOnceAndGoesToLogo()
 	{
 		Play.Fresh();
 		var boot = Play.Make("Scene1", typeof(Scene1)).GetComponent<Scene1>();
@@ -47,7 +47,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_LogoGoesToTitleAfterItsTimeOrOnAButton()
+	public void LogoGoesToTitleAfterItsTimeOrOnAButton()
 	{
 		Play.Fresh();
 		Play.Make("Logo", typeof(Logo));
@@ -70,7 +70,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_TitleTakesTheFirstPlayerFromTheButtonPressed()
+	public void TitleTakesTheFirstPlayerFromTheButtonPressed()
 	{
 		Play.Fresh();
 		AudioSource sound = Play.MenuSounds();
@@ -102,7 +102,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_PlayerSelectSavesBothHeroesAndRefusesTheSameOneTwice()
+	public void PlayerSelectSavesBothHeroesAndRefusesTheSameOneTwice()
 	{
 		Play.Fresh();
 		AudioSource sound = Play.MenuSounds();
@@ -162,7 +162,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_LevelSelectOpensOnlyUnlockedStages()
+	public void LevelSelectOpensOnlyUnlockedStages()
 	{
 		Play.Fresh();
 		AudioSource sound = Play.MenuSounds();
@@ -207,7 +207,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_UpgradesSpendPointsAndPassToTheOtherPlayer()
+	public void UpgradesSpendPointsAndPassToTheOtherPlayer()
 	{
 		Play.Fresh();
 		AudioSource sound = Play.MenuSounds();
@@ -249,7 +249,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J7_LoadingShowsTheDialsAndLoadsTheSavedStage()
+	public void LoadingShowsTheDialsAndLoadsTheSavedStage()
 	{
 		Play.Fresh();
 		PlayerPrefs.SetFloat("level", 3);
@@ -276,7 +276,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8_CreditsIgnoreButtonsForFiveSeconds()
+	public void CreditsIgnoreButtonsForFiveSeconds()
 	{
 		Play.Fresh();
 		Play.Make("Credits", typeof(Credits)).GetComponent<Credits>().waitTime = 2;
@@ -296,7 +296,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J9_IdleTimerResetsOnInputAndLogsPastResetTime()
+	public void IdleTimerResetsOnInputAndLogsPastResetTime()
 	{
 		Play.Fresh();
 		var idle = Play.Make("Restart", typeof(Restart)).GetComponent<Restart>();

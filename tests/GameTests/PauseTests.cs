@@ -36,7 +36,7 @@ public class PauseTests
 	}
 
 	[Fact]
-	public void J10_PauseOpensTheMenuWhichResumesAndRunsItsRows()
+	public void PauseOpensTheMenuWhichResumesAndRunsItsRows()
 	{
 		Play.Fresh();
 		Play.MenuSounds();
@@ -106,7 +106,7 @@ public class PauseTests
 	}
 
 	[Fact]
-	public void J11_SteamOverlayPausesOnlyARunningGame()
+	public void SteamOverlayPausesOnlyARunningGame()
 	{
 		Play.Fresh();
 		Callback<GameOverlayActivated_t>.Clear();
@@ -138,7 +138,7 @@ public class PauseTests
 	}
 
 	[Fact]
-	public void J12_TutorialAndEnemyIntroFreezeForAboutTheirTime()
+	public void TutorialAndEnemyIntroFreezeForAboutTheirTime()
 	{
 		Play.Fresh();
 		PlayerPrefs.SetFloat("players", 1);

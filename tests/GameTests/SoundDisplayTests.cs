@@ -4,7 +4,7 @@ using Xunit;
 public class SoundDisplayTests
 {
 	[Fact]
-	public void J35_MusicStartsOnceFollowsTheVolumeAndEndsWhenMusicPlayingIsCleared()
+	public void MusicStartsOnceFollowsTheVolumeAndEndsWhenMusicPlayingIsCleared()
 	{
 		Play.Fresh();
 		PlayerPrefs.SetFloat("music", 0.8f);
@@ -33,7 +33,7 @@ public class SoundDisplayTests
 	}
 
 	[Fact]
-	public void J36_EachSoundMessagePlaysItsClipAtTheSavedVolume()
+	public void EachSoundMessagePlaysItsClipAtTheSavedVolume()
 	{
 		Play.Fresh();
 		PlayerPrefs.SetFloat("SFX", 0.5f);
@@ -74,7 +74,7 @@ public class SoundDisplayTests
 	}
 
 	[Fact]
-	public void J37_CameraKeepsSixteenByNineAndShakeAndFadeMoveAsSet()
+	public void CameraKeepsSixteenByNineAndShakeAndFadeMoveAsSet()
 	{
 		Play.Fresh();
 		var camera = Play.Make("Main Camera", typeof(Camera), typeof(CameraResolution));
@@ -118,7 +118,7 @@ public class SoundDisplayTests
 	}
 
 	[Fact]
-	public void J38_MoviePlaysLoopingWithItsSoundAtTheSetSpeed()
+	public void MoviePlaysLoopingWithItsSoundAtTheSetSpeed()
 	{
 		Play.Fresh();
 		var movie = new MovieTexture { audioClip = new AudioClip("Intro sound") };
@@ -137,7 +137,7 @@ public class SoundDisplayTests
 	}
 
 	[Fact]
-	public void J39_SmallPartsPickTheNearestHeroAttackAndDropTheShieldMarker()
+	public void SmallPartsPickTheNearestHeroAttackAndDropTheShieldMarker()
 	{
 		Play.Fresh();
 		var picker = Play.Make("Picker", typeof(array)).GetComponent<array>();

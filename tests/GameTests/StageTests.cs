@@ -24,7 +24,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void J32_CameraKeepsTheHerosPaceStopsForCrowdsAndRunsToTheBoss()
+	public void CameraKeepsTheHerosPaceStopsForCrowdsAndRunsToTheBoss()
 	{
 		var (one, _) = Stage.Solo();
 		var cam = Camera.main.GetComponent<Camera1>();
@@ -146,7 +146,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void J33_TheEndWallBringsTheBossAndItsDeathClearsTheLevel()
+	public void TheEndWallBringsTheBossAndItsDeathClearsTheLevel()
 	{
 		var (wall, music, end) = Arena(4, false);
 		Host.Run(0.5f);
@@ -226,7 +226,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void J34_PickupsPowerUpTheHeroAndHazardsHurtIt()
+	public void PickupsPowerUpTheHeroAndHazardsHurtIt()
 	{
 		var (hero, sfx) = Stage.Solo();
 		var pistolTutor = Play.Wire(At(0, 50, "Pistol tutorial", typeof(PupTutor)).GetComponent<PupTutor>(), false);
