@@ -45,7 +45,7 @@ public class SoundDisplayTests
 		var heard = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < 20; i++)
 		{
-			Host.Frame(0.02f);
+			Host.Frame(Time.fixedDeltaTime);
 			go.SendMessage("Hit");
 			heard.Add(Play.Last(source));
 			Assert.Equal(0.5f, source.lastVolume);
@@ -54,7 +54,7 @@ public class SoundDisplayTests
 		go.SendMessage("Death");
 		Assert.Equal("Death1", Play.Last(source));
 		PlayerPrefs.SetFloat("SFX", 0.2f);
-		Host.Frame(0.02f);
+		Host.Frame(Time.fixedDeltaTime);
 		go.SendMessage("LevelUp");
 		Assert.Equal("Level", Play.Last(source));
 		Assert.Equal(0.2f, source.lastVolume);
